@@ -411,7 +411,7 @@ public class AIScript : MonoBehaviour, IDamageable {
 			aggressionEnable = false;
 			curHealth = 0;
 			Managers.playerManager.ExpGain(expGain);
-			if (Managers.childManager.state == ChildScript.ChildState.SLEEP ||
+			if (Managers.childManager.state == ChildScript.ChildState.FOLLOWING ||
 				Managers.childManager.state == ChildScript.ChildState.ATTACK ||
 				Managers.childManager.state == ChildScript.ChildState.IDLE) {
 				

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Child grow quest: two CHILD_GROW_ACTION events in spring while the child is at stage 1 or 2, for
+/// Child grow quest: two CHILD_GROW_ACTION events in summer while the child is at stage 1 or 2, for
 /// 100 XP.
 /// </summary>
 public class ChildGrowQuest : MonoBehaviour, IQuest {
@@ -36,7 +36,7 @@ public class ChildGrowQuest : MonoBehaviour, IQuest {
     public bool IsSatisfies() {
 		if (!Managers.questManager.questHelpers[0].IsSatisfies() 
 			&& Managers.playerManager.haveWife
-			&& Managers.seasonManager.curSeason == SeasonManager.Season.SPRING &&
+			&& Managers.seasonManager.curSeason == SeasonManager.Season.SUMMER &&
 			Managers.childManager.childStage > 0 && Managers.childManager.childStage < 3) {
 			return true;
 		}

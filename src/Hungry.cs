@@ -46,7 +46,7 @@ public class Hungry : MonoBehaviour, IQuest
     {
         switch (e)
         {
-            case QuestEvent.ItemCooked:
+            case QuestEvent.FOOD_EATED:
                 curQuestProgress = Managers.playerManager.curHungry;
                 // value2 is summed here, but completion depends only on the player's current
                 // hunger.
@@ -79,7 +79,7 @@ public class Hungry : MonoBehaviour, IQuest
     //states
     private IEnumerator SatietyState()
     {
-        // Polls once per second until the target is reached. Hunger gained without an ItemCooked
+        // Polls once per second until the target is reached. Hunger gained without a FOOD_EATED
         // event is detected here.
         while (true)
         {

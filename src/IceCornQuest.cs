@@ -31,9 +31,9 @@ public class IceCornQuest : MonoBehaviour, IQuest
 
     public bool IsSatisfies()
     {
-        // Every check must hold: quest 0 unavailable, not autumn, below the cap, signed in to play
+        // Every check must hold: quest 0 unavailable, not summer, below the cap, signed in to play
         // services, achievements loaded, and the achievement not yet at 100 percent.
-        if (!Managers.questManager.questHelpers[0].IsSatisfies() && Managers.seasonManager.curSeason != SeasonManager.Season.AUTUMN && Managers.itemManager.curIceCorns < Managers.itemManager.maxIceCorns && Managers.playerManager.gpScript.authenticated && Managers.playerManager.achieveScript.achieves != null && Managers.playerManager.achieveScript.achieves["YOUR_COLLECTIBLE_ACHIEVEMENT_ID"].percentCompleted != 100)
+        if (!Managers.questManager.questHelpers[0].IsSatisfies() && Managers.seasonManager.curSeason != SeasonManager.Season.SUMMER && Managers.itemManager.curIceCorns < Managers.itemManager.maxIceCorns && Managers.playerManager.gpScript.authenticated && Managers.playerManager.achieveScript.achieves != null && Managers.playerManager.achieveScript.achieves["CgkImMuKmtgNEAIQJg"].percentCompleted != 100)
         {
             return true;
         }

@@ -710,7 +710,7 @@ public class PlayerScript : MonoBehaviour
                     Managers.windowManager.eatButton.interactable = false;
                 }
 
-                if (Managers.childManager.child != null && (Managers.childManager.state == ChildScript.ChildState.SITTING || Managers.childManager.state == ChildScript.ChildState.IDLE))
+                if (Managers.childManager.child != null && (Managers.childManager.state == ChildScript.ChildState.FOLLOWING || Managers.childManager.state == ChildScript.ChildState.IDLE))
                 {
                     // The child eat button is hidden when the cat holds the child's chosen food,
                     // or when that food has not respawned yet.

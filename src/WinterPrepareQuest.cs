@@ -27,9 +27,9 @@ public class WinterPrepareQuest : MonoBehaviour, IQuest
 
     public bool IsSatisfies()
     {
-        // Needs at least 80 percent of the autumn timer used and food below half capacity.
+        // Needs at least 80 percent of the summer timer used and food below half capacity.
         // Example: maxFood 10 means curFood of 4 or less.
-        if(!Managers.questManager.questHelpers[0].IsSatisfies() && Managers.seasonManager.curSeason_Cooldown_Mins / Managers.seasonManager.season_Interval_Min[(int)Managers.seasonManager.curSeason] >= 0.8f && Managers.seasonManager.curSeason == SeasonManager.Season.AUTUMN && Managers.playerManager.house.curFood < (Managers.playerManager.house.maxFood / 2))
+        if(!Managers.questManager.questHelpers[0].IsSatisfies() && Managers.seasonManager.curSeason_Cooldown_Mins / Managers.seasonManager.season_Interval_Min[(int)Managers.seasonManager.curSeason] >= 0.8f && Managers.seasonManager.curSeason == SeasonManager.Season.SUMMER && Managers.playerManager.house.curFood < (Managers.playerManager.house.maxFood / 2))
         {
             return true;
         }
