@@ -70,6 +70,7 @@ public class AnalyticsScript : MonoBehaviour {
             SendAnalytics();
 
         } else startTimerValue = DateTime.Now.Ticks;
+        StartCoroutine(CounterFps());
     }
 
     IEnumerator CounterFps()

@@ -202,9 +202,8 @@ public class House : MonoBehaviour {
 						transferCornValue = maxCorn;
 					}
 					else {
-						// When the heap holds no more than maxCorn, this takes maxCorn minus
-						// curFood, not curFood; heap 3 and gap 5 give 2.
-						transferCornValue = maxCorn - curFood;
+						// When the heap holds no more than maxCorn, the whole heap is taken.
+						transferCornValue = curFood;
 					}
 				}
 				
@@ -277,11 +276,10 @@ public class House : MonoBehaviour {
 			
 			// A child is allowed only in the family house once the fill reaches foodForChild.
 			if (foodHeapParam >= Managers.playerManager.foodForChild && Managers.playerManager.familyHouseId == houseId) {
-				// This always writes to the player's house wife, whichever house runs the update.
-				Managers.playerManager.house.wifeObj.GetComponent<HouseWife>().enableChild = true;
+				wifeObj.GetComponent<HouseWife>().enableChild = true;
 			}
 			else {
-				Managers.playerManager.house.wifeObj.GetComponent<HouseWife>().enableChild = false;
+				wifeObj.GetComponent<HouseWife>().enableChild = false;
 			}
 			
 			foodHeapParam = Mathf.Lerp(Managers.playerManager.foodHeapStartScale, Managers.playerManager.foodHeapEndScale, foodHeapParam);
@@ -301,7 +299,7 @@ public class House : MonoBehaviour {
 		else {
 			Managers.playerManager.foodHeapBillboard.SetActive(false);
 			foodHeapObj.SetActive(false);
-			Managers.playerManager.house.wifeObj.GetComponent<HouseWife>().enableChild = false;
+			wifeObj.GetComponent<HouseWife>().enableChild = false;
 		}
 		
 		if (Managers.playerManager.haveWife && Managers.playerManager.familyHouseId == houseId) {

@@ -219,8 +219,7 @@ public class ItemScript : MonoBehaviour, IPickeable {
     public void ChildPick ()
     {       
         _collider.enabled = false;
-        // Parented to the player slot but placed at the child slot position.
-        transform.SetParent(Managers.playerManager.slotToPick.transform);
+        transform.SetParent(Managers.childManager.slotToPick.transform);
         transform.position = Managers.childManager.slotToPick.transform.position;
         transform.eulerAngles = pickRotateOverride;
         Managers.helpVector3.x = Managers.childManager.childPickScale; Managers.helpVector3.y = Managers.childManager.childPickScale; Managers.helpVector3.z = Managers.childManager.childPickScale;

@@ -37,7 +37,10 @@ public class LerpCamera : MonoBehaviour {
 
 
     void Update () {
-
+        if (Input.GetKeyDown(keyToEnable)) Play();
+        if (Input.GetKeyDown(keyToForward)) isForward = true;
+        if (Input.GetKeyDown(keyToBackward)) isForward = false;
+        if (Input.GetKeyDown(keyToPause)) isPaused = !isPaused;
     }
 
     /// <summary>

@@ -89,9 +89,7 @@ public class OrbitCamera : MonoBehaviour {
         RaycastHit[] hits = Physics.RaycastAll(Managers.playerManager.playerScript.center.position, target.position - Managers.playerManager.playerScript.center.position, Vector3.Distance(target.position, Managers.playerManager.playerScript.center.position));
         if (hits.Length != 0) {
             for (int i = 0; i < hits.Length; i++) {
-                // && binds tighter than ||, so any layer 14 hit passes, even the player's own
-                // object.
-                if (hits[i].transform.gameObject != Managers.playerManager.playerScript.gameObject && hits[i].transform.gameObject.layer == 8 || hits[i].transform.gameObject.layer == 14) {
+                if (hits[i].transform.gameObject != Managers.playerManager.playerScript.gameObject && (hits[i].transform.gameObject.layer == 8 || hits[i].transform.gameObject.layer == 14)) {
                     Vector3 newPos = Vector3.Lerp(transform.position, hits[i].point, 0.3f);
                     // Nudges the camera 0.3 units along target.forward past the hit so it does not
                     // sit inside the blocker.

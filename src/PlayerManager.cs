@@ -146,6 +146,7 @@ public class PlayerManager : MonoBehaviour
     [Header("Параметры загрузки данных из файла")]
     public bool dataLoaded;
     public bool dataLoadComplete;
+    private int equippedSkin = -1;
     public bool clearSave;
     public bool useCheckSum;
 
@@ -224,8 +225,30 @@ public class PlayerManager : MonoBehaviour
     {
     }
 
+    void Update()
+    {
+        WindowGame windowGame = Managers.windowManager.windowGame;
+        if (windowGame.gameObject.activeSelf)
+        {
+            if (Input.GetKeyDown(jumpButtonKey)) windowGame.JumpButton();
+            if (Input.GetKeyDown(specialButtonKey)) windowGame.SpecialButton();
+            if (Input.GetKeyDown(eatButtonKey)) windowGame.EatButton();
+            if (Input.GetKeyDown(pickButtonKey)) windowGame.PickButton();
+            if (Input.GetKeyDown(menuButtonKey)) windowGame.MenuButton();
+            if (Input.GetKeyDown(attackButtonKey)) windowGame.AttackButton();
+            if (Input.GetKeyDown(questHelpButtonKey)) windowGame.QuestHelpOpen();
+        }
+    }
+
     public void Load(Scene scene, LoadSceneMode m)
     {
+        // The skin put on in the last level comes off before any other, so its bonus is counted once.
+        if (equippedSkin != -1)
+        {
+            Equip(equippedSkin, -1);
+            equippedSkin = -1;
+        }
+
         if (scene.name.Equals("Menu"))
         {
             if (clearSave)
@@ -284,7 +307,7 @@ public class PlayerManager : MonoBehaviour
                 playerScript.transform.position = playerStartPos;
             }
 
-            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) Season.WINTER])
+            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) SeasonManager.Season.SUMMER])
             {
                 wifeObjs = GameObject.Find("wifes");
                 if (haveWife)
@@ -301,7 +324,7 @@ public class PlayerManager : MonoBehaviour
                 }
             }
 
-            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) Season.WINTER])
+            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) SeasonManager.Season.SUMMER])
             {
                 // Золотые орехи
                 player = GameObject.Find("GoldCorns");
@@ -457,7 +480,7 @@ public class PlayerManager : MonoBehaviour
             saveData.totalCornAmount = totalCornAmount;
             saveData.totalCornForGame = totalCornForGame;
             
-            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) Season.WINTER])
+            if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) SeasonManager.Season.SUMMER])
             {
                 saveData.goldCornsState = new bool[goldCorns.Length];
                 for (int i = 0; i < goldCorns.Length; i++)
@@ -745,8 +768,7 @@ public class PlayerManager : MonoBehaviour
             sleeping = loadedData.sleeping;
             isDead = loadedData.isDead;
 
-            level = 1;
-            for (int i = 1; i < loadedData.level; i++)
+            for (int i = level; i < loadedData.level; i++)
             {
                 LvlUpStats();
             }
@@ -864,6 +886,7 @@ public class PlayerManager : MonoBehaviour
                     if ((loadedData.houses[loadedData.lastHouseId].curFood - corn) >= 0)
                     {
                         loadedData.houses[loadedData.lastHouseId].curFood -= corn;
+                        corn = 0;
                     }
                     else
                     {
@@ -895,6 +918,7 @@ public class PlayerManager : MonoBehaviour
                 if ((house.curFood - corn) >= 0)
                 {
                     house.curFood -= corn;
+                    corn = 0;
                 }
                 else
                 {
@@ -1008,6 +1032,7 @@ public class PlayerManager : MonoBehaviour
             if (skinInd != -1)
             {
                 Equip(skinInd, 1);
+                equippedSkin = skinInd;
                 Managers.windowManager.windowStore.curSkinSelected = skinInd;
             }
         }
@@ -1127,7 +1152,7 @@ public class PlayerManager : MonoBehaviour
 
         Managers.windowManager.windowGame.LevelBarUpdate();
 
-        if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) Season.WINTER])
+        if (Managers.windowManager.levelName == Managers.seasonManager.seasonScenes[(int) SeasonManager.Season.SUMMER])
         {
             if (level >= levelRequiredForWife && wifeObjs != null && !haveWife)
             {

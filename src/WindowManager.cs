@@ -93,6 +93,7 @@ public class WindowManager : MonoBehaviour
                 yield return null;
             }
             windowMenu.Open();
+            windowLoading.ResumeEnable();
             Managers.soundManager.LoadAudioSource();
         }
 
