@@ -1,0 +1,21 @@
+// Stand-in for the Play Games plug-in's Logger: debug, warning and error lines printed through the engine's log.
+namespace GooglePlayGames.OurUtils
+{
+    public static class Logger
+    {
+        public static void d(string msg)
+        {
+            UnityEngine.Debug.Log(" [Play Games Plugin] DEBUG: " + msg);
+        }
+
+        internal static void w(string msg)
+        {
+            UnityEngine.Debug.Log(" [Play Games Plugin] WARNING: " + msg);
+        }
+
+        internal static void e(string msg)
+        {
+            UnityEngine.Debug.Log(" [Play Games Plugin] ERROR: " + msg);
+        }
+    }
+}

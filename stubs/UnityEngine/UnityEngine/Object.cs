@@ -1,0 +1,58 @@
+// Stand-in for UnityEngine.Object: names, identity, destroyed-is-null, Destroy, Instantiate, DontDestroyOnLoad.
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextId;
+        internal int id = ++nextId;
+        internal bool destroyed;
+        internal string _name = "";
+
+        // A component shares its GameObject's name.
+        public string name
+        {
+            get { return this is Component c && (object)c.gameObject != null ? c.gameObject._name : _name; }
+            set { if (this is Component c && (object)c.gameObject != null) c.gameObject._name = value; else _name = value; }
+        }
+
+        // A destroyed object compares equal to null, as in Unity.
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = (object)a == null || a.destroyed, bNull = (object)b == null || b.destroyed;
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
+
+        public override int GetHashCode() { return id; }
+
+        public override string ToString() { return name + " (" + GetType().FullName + ")"; }
+
+        // Deferred to the end of the frame while the engine runs; at once outside it.
+        public static void Destroy(Object obj) { Host.Destroy(obj); }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject g = target as GameObject ?? (target as Component)?.gameObject;
+            if (g == null) return;
+            while ((object)g.transform.parent != null) g = g.transform.parent.gameObject;
+            if (g.sceneHandle != 0) g.SetScene(-1);
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            if (original is GameObject g) return (T)(Object)Cloner.Clone(g, null);
+            if (original is Component c)
+            {
+                var map = new System.Collections.Generic.Dictionary<Object, Object>();
+                Cloner.Clone(c.gameObject, map);
+                return (T)map[c];
+            }
+            var copy = (Object)original.MemberwiseClone();
+            copy.id = ++nextId;
+            return (T)copy;
+        }
+    }
+}
