@@ -82,7 +82,7 @@ namespace UnityEngine
         }
 
         // Every component of type T on every live, active object of the loaded scenes, in creation order.
-        internal static IEnumerable<T> FindAll<T>()
+        public static IEnumerable<T> FindAll<T>()
         {
             foreach (GameObject g in objects.ToArray())
             {
