@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
@@ -18,9 +19,13 @@ namespace Player
             ("Preload", Scenes.BuildPreload), ("Menu", Scenes.BuildMenu), ("Main", Levels.BuildMain), ("Winter", Levels.BuildWinter)
         };
 
+        // What moving each slider calls (its On Value Changed in the editor), set by the scenes.
+        public static readonly Dictionary<Slider, Action> sliderEvents = new Dictionary<Slider, Action>();
+
         public static void Boot()
         {
             Host.Reset();
+            sliderEvents.Clear();
             for (int i = 0; i < scenes.Length; i++) Host.RegisterScene(scenes[i].name, i, scenes[i].build);
             Scenes.MakePrefabs();
             Host.Start("Preload");
@@ -44,15 +49,16 @@ namespace Player
         static void Run(string[] words)
         {
             string verb = words.Length > 0 ? words[0] : "";
-            int needed = verb == "click" || verb == "key" || verb == "wait" ? 2 : verb == "axis" ? 3 : 1;
+            int needed = verb == "click" || verb == "key" || verb == "wait" ? 2 : verb == "axis" || verb == "slide" ? 3 : 1;
             if (words.Length < needed)
             {
-                Console.WriteLine("error: usage: click Type.Method [arg] | axis Horizontal|Vertical v | key KeyCode | wait s | screen | quit");
+                Console.WriteLine("error: usage: click Type.Method [arg] | slide SliderName v | axis Horizontal|Vertical v | key KeyCode | wait s | screen | quit");
                 return;
             }
             switch (verb)
             {
                 case "click": Click(words[1], words.Length > 2 ? words[2] : null); break;
+                case "slide": Slide(words[1], Number(words[2])); break;
                 case "axis": Host.SetAxis(words[1], Number(words[2])); break;
                 case "key":
                     KeyCode key;
@@ -124,6 +130,20 @@ namespace Player
             }
         }
 
+        // Drags a slider of an open window to v: the slider keeps it within its range and calls its handler.
+        static void Slide(string name, float value)
+        {
+            foreach (Slider slider in Host.FindAll<Slider>())
+                if (slider.name == name && slider.enabled && slider.interactable)
+                {
+                    slider.value = value;
+                    Action handler;
+                    if (sliderEvents.TryGetValue(slider, out handler)) handler();
+                    return;
+                }
+            Console.WriteLine("error: no active slider '" + name + "'");
+        }
+
         // With an argument: one or more parameters, the rest optional; without: all optional.
         static bool Fits(MethodInfo method, bool withArg)
         {
@@ -174,6 +194,7 @@ namespace Player
                 return t.text.Length > 80 ? t.text.Substring(0, 77).Replace('\n', ' ') + "..." : t.text.Replace('\n', ' ');
             if (c is Image i && !c.name.EndsWith("Anim") && (i.fillAmount != 1f || c.name.EndsWith("Bar")))
                 return i.fillAmount.ToString("0.00", CultureInfo.InvariantCulture);
+            if (c is Image named && named.sprite != null && named.sprite.name != "") return named.sprite.name;
             if (c is Slider s) return "slider " + s.value.ToString("0.00", CultureInfo.InvariantCulture);
             if (c is Button button)
             {

@@ -32,7 +32,8 @@ namespace Player
             "skin_pilot", "skin_scientific", "skin_nature", "skin_gold", "skin_lady", "skin_storm",
             "skin_terminator", "skin_simple", "skin_ice"
         };
-        static readonly int[] skinPrices = { 100, 150, 200, 0, 250, 300, 0, 0, 0 };
+        // Within what the two houses hold (maxFood 20 each, 40 in all); up to 20 fits in one house.
+        static readonly int[] skinPrices = { 10, 15, 20, 0, 25, 30, 0, 0, 0 };
 
         // The quest prefabs. Made while no scene is loaded (Game.Boot, before the first scene), so they
         // belong to no scene and get no messages. They also serve as QuestManager's helpers, whose
@@ -117,7 +118,7 @@ namespace Player
             menu.rewardedAdsPanelObj = UI("rewardedAdsPanel", m);
             Btn("rewardedAdsButton", menu.rewardedAdsPanelObj.transform);
             menu.rewardedAdsText = UI<Text>("rewardedAdsText", UI("rewardedAdsInfo", m).transform);
-            Set(menu, "seasonsImage", Blanks<Sprite>(2));
+            Set(menu, "seasonsImage", Named(new[] { "summer", "winter" }));
 
             WindowGame game = Window<WindowGame>("WindowGame", canvas);
             BuildGame(game, windows);
@@ -128,7 +129,7 @@ namespace Player
             store.purchaser = purchaser;
             store.skinNames = skinNames;
             store.skinCornPrices = skinPrices;
-            Set(store, "skinSprites", Blanks<Sprite>(skinNames.Length));
+            Set(store, "skinSprites", Named(skinNames));
             store.skinBodyTextures = Blanks<Texture>(skinNames.Length);
             store.skinWingsTextures = Blanks<Texture>(skinNames.Length);
             Transform st = store.transform;
@@ -150,7 +151,7 @@ namespace Player
             windows.resumeButton = Btn("resumeButton", loading.transform, false);
             Set(loading, "resumeButtonObj", windows.resumeButton.gameObject);
             loading.adviceQueue = (WindowLoading.Advice[])Enum.GetValues(typeof(WindowLoading.Advice));
-            Set(loading, "adviceSprites", Blanks<Sprite>(loading.adviceQueue.Length));
+            Set(loading, "adviceSprites", Named(Enum.GetNames(typeof(WindowLoading.Advice))));
 
             WindowSettings settings = Window<WindowSettings>("WindowSettings", canvas);
             windows.windowSettings = settings;
@@ -159,9 +160,9 @@ namespace Player
             // Graphics index = texture mip limit: 0 full textures.
             Set(settings, "graphicButtons", new[] { Btn("graphicHigh", s), Btn("graphicMedium", s), Btn("graphicLow", s) });
             Set(settings, "languageButtons", new[] { Btn("languageEnglish", s), Btn("languageRussian", s) });
-            Set(settings, "viewDistanceSlider", SliderAt("viewDistanceSlider", s, settings.curVeiwDistance));
-            Set(settings, "uiScaleSlider", SliderAt("uiScaleSlider", s, settings.curUIScale));
-            Set(settings, "soundSlider", SliderAt("soundSlider", s, settings.curSound));
+            Set(settings, "viewDistanceSlider", SliderAt("viewDistanceSlider", s, settings.curVeiwDistance, settings.ChangeViewDistanceButton));
+            Set(settings, "uiScaleSlider", SliderAt("uiScaleSlider", s, settings.curUIScale, settings.ChangeUIScaleButton));
+            Set(settings, "soundSlider", SliderAt("soundSlider", s, settings.curSound, settings.ChangeSoundStatusButton));
             settings.minResolution = new Vector2 { x = 800f, y = 450f };
             settings.maxResolution = new Vector2 { x = 1600f, y = 900f };
             settings.canvasScaler = scaler;
@@ -288,10 +289,11 @@ namespace Player
             return go.AddComponent<Button>();
         }
 
-        static Slider SliderAt(string name, Transform parent, float value)
+        static Slider SliderAt(string name, Transform parent, float value, Action onValueChanged)
         {
             Slider slider = UI<Slider>(name, parent);
             slider.value = value;
+            Game.sliderEvents[slider] = onValueChanged;
             return slider;
         }
 
@@ -317,6 +319,12 @@ namespace Player
             T[] items = new T[count];
             for (int i = 0; i < count; i++) items[i] = new T();
             return items;
+        }
+
+        // Blank art placeholders named after what they show.
+        static Sprite[] Named(string[] names)
+        {
+            return Array.ConvertAll(names, n => new Sprite { name = n });
         }
 
         static float[] Ones(int count)
