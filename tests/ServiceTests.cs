@@ -1,0 +1,119 @@
+using System.Reflection;
+using UnityEngine.Purchasing;
+using Xunit;
+
+namespace Tests
+{
+    // The services as the menu reaches them: achievements and leaderboards, the rewarded ad, the
+    // skin store's purchases (unpaid, and paid only when a test switches the store stand-in).
+    public class ServiceTests
+    {
+        // Starts to the menu as a new process would. The store's controller is a static of
+        // Purchaser: left over from an earlier start in this test process, it would keep answering
+        // that start's Purchaser and leave this one uninitialised.
+        internal static void NewStart(bool keepData = false)
+        {
+            foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+                typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Play.ToMenu(keepData);
+        }
+
+        // From the summer start: turn right, walk into house A's entry and press the special button.
+        internal static void EnterHouseA()
+        {
+            Play.Do("axis Horizontal 1", "wait 0.25", "axis Horizontal 0", "axis Vertical 1", "wait 1.7", "axis Vertical 0",
+                "wait 0.2", "click WindowGame.SpecialButton", "wait 0.2");
+            Assert.True(Managers.playerManager.insideHouse);
+        }
+
+        [Fact]
+        public void AchievementsAndScoresReportedShowInTheMenu()
+        {
+            Play.ToSummer();
+            // Meanwhile the Find Home quest is offered; entering a house completes it.
+            string before = Play.Do("wait 3", "click WindowGame.MenuButton", "click WindowMenu.AchievementsButton", "click WindowMenu.BackClose");
+            Assert.Contains("home_sweet_home (CgkImMuKmtgNEAIQBg): 0%", before);
+
+            EnterHouseA();
+            string list = Play.Do("click WindowGame.MenuButton", "click WindowMenu.AchievementsButton");
+            Assert.Contains("home_sweet_home (CgkImMuKmtgNEAIQBg): completed", list);
+            Assert.Contains("homes_sweet_homes (CgkImMuKmtgNEAIQBw): 0%", list);
+
+            // The menu reports the XP (the Find Home quest's reward) and points before showing the boards.
+            PlayerManager player = Managers.playerManager;
+            Assert.True(player.totalExp > 0);
+            string boards = Play.Do("click WindowMenu.LeaderbordButton");
+            Assert.Contains("LEADERBOARD_XP_ID: " + player.totalExp, boards);
+            Assert.Contains("LEADERBOARD_POINTS_ID: " + player.totalCornForGame, boards);
+        }
+
+        [Fact]
+        public void RewardedAdInTheMenuGivesAcornsAndXpThenWaitsItsInterval()
+        {
+            // A played session leaves a save with the houses; a new player's first ad is due at once.
+            Play.ToSummer();
+            Play.Do("quit");
+            NewStart(keepData: true);
+            PlayerManager player = Managers.playerManager;
+            Assert.Contains("rewardedAdsButton: button", Play.Do("screen"));
+
+            int points = player.totalCornForGame, room = 0;
+            long exp = player.totalExp;
+            foreach (PlayerManager.HouseData house in player.loadedData.houses) room += house.maxFood - house.curFood;
+            player.UpdateTotalCorn();
+            int stored = player.totalCornAmount;
+
+            Assert.Contains("Ad shown: rewardedVideo", Play.Do("click AdScript.RewardedAdShow"));
+            Assert.Equal(points + player.acornForAdvertisement, player.totalCornForGame);
+            Assert.Equal(exp + player.expForAdvertisement, player.totalExp);
+            // The acorns fill the houses' heaps, each up to its maxFood.
+            int now = stored + System.Math.Min(player.acornForAdvertisement, room);
+            string menu = Play.Do("screen");
+            Assert.Contains("cornAmountText:  x " + now, menu);
+            Assert.DoesNotContain("rewardedAdsButton", menu);
+            Assert.Contains("every half an hour", menu);
+
+            // Reopened, the menu keeps the offer away until rewardedInterval has passed again.
+            menu = Play.Do("click WindowMenu.SettingsButton", "click WindowSettings.BackClose", "screen");
+            Assert.DoesNotContain("rewardedAdsButton", menu);
+            Assert.Contains("every half an hour", menu);
+        }
+
+        [Fact]
+        public void UnpaidSkinPurchaseLeavesTheSkinUnowned()
+        {
+            NewStart();
+            string store = Play.Do("click WindowMenu.SkinsButton", "screen");
+            Assert.Contains("skinBuyButton: button\n", store);
+
+            Assert.Contains("not paid", Play.Do("click WindowStore.SkinBuyButton"));
+            Assert.False(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
+            store = Play.Do("screen");
+            Assert.Contains("skinBuyButton: button\n", store);
+            Assert.DoesNotContain("inStockText", store);
+            Assert.True(Managers.playerManager.adScript.adEnable);
+        }
+
+        [Fact]
+        public void PaidSkinPurchaseMakesTheSkinOwnedAndRemovesAds()
+        {
+            NewStart();
+            Play.Do("click WindowMenu.SkinsButton");
+            UnityPurchasing.testPurchasesPaid = true;
+            try
+            {
+                Assert.Contains("ADS REMOVED", Play.Do("click WindowStore.SkinBuyButton"));
+            }
+            finally
+            {
+                UnityPurchasing.testPurchasesPaid = false;
+            }
+            Assert.True(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
+            Assert.False(Managers.playerManager.adScript.adEnable);
+            string store = Play.Do("screen");
+            Assert.Contains("inStockText", store);
+            Assert.Contains("skinSelectButton: button\n", store);
+            Assert.DoesNotContain("skinBuyButton", store);
+        }
+    }
+}
