@@ -148,19 +148,17 @@ namespace Tests
             Play.ToSummer();
             ServiceTests.EnterHouseA();
             House a = Managers.playerManager.house, b = Managers.playerManager.houses[1];
-            // Heaps hold at most maxFood (20 here) and skins cost 100 and more, so the heaps are set
-            // to hold more: 120 in the player's house A, 40 in B.
-            a.maxFood = b.maxFood = 200;
-            a.curFood = 120;
-            b.curFood = 40;
+            // Full heaps stand for the gathering it takes to fill them: 20 in the player's house A, 20 in B.
+            a.curFood = 20;
+            b.curFood = 20;
 
             string store = Play.Do("click WindowGame.MenuButton", "click WindowMenu.SkinsButton", "screen");
-            Assert.Contains("skinCornBuyText: 100", store);
+            Assert.Contains("skinCornBuyText: 10", store);
             Assert.Contains("skinCornBuyButton: button\n", store);
             store = Play.Do("click WindowStore.SkinCornBuyButton", "screen");
-            Assert.Equal(20, a.curFood);
-            Assert.Equal(40, b.curFood);
-            Assert.Contains("cornAmountText:  x 60", store);
+            Assert.Equal(10, a.curFood);
+            Assert.Equal(20, b.curFood);
+            Assert.Contains("cornAmountText:  x 30", store);
             Assert.True(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
         }
 
@@ -172,7 +170,7 @@ namespace Tests
             Play.ToSummer();
             Play.Do("click WindowGame.ExpButton", "click WindowGame.ExpButton", "click WindowGame.ExpButton",
                 "click WindowGame.ExpButton", "click WindowGame.ExpButton", "quit");
-            ServiceTests.NewStart(keepData: true);
+            Play.ToMenu(keepData: true);
             PlayerManager player = Managers.playerManager;
             WindowStore store = Managers.windowManager.windowStore;
             Assert.Equal(5, player.level);

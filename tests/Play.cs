@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Text;
 using Player;
 using Xunit;
@@ -22,6 +23,9 @@ namespace Tests
                 Directory.CreateDirectory(dataPath);
             }
             Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+            // The store's controller is static in the game: a new process would start without it.
+            foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
+                typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Game.Boot();
         }
 

@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -11,13 +10,6 @@ namespace Tests
         // Starts to the menu as a new process would. The store's controller is a static of
         // Purchaser: left over from an earlier start in this test process, it would keep answering
         // that start's Purchaser and leave this one uninitialised.
-        internal static void NewStart(bool keepData = false)
-        {
-            foreach (string field in new[] { "m_StoreController", "m_StoreExtensionProvider" })
-                typeof(Purchaser).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            Play.ToMenu(keepData);
-        }
-
         // From the summer start: turn right, walk into house A's entry and press the special button.
         internal static void EnterHouseA()
         {
@@ -53,7 +45,7 @@ namespace Tests
             // A played session leaves a save with the houses; a new player's first ad is due at once.
             Play.ToSummer();
             Play.Do("quit");
-            NewStart(keepData: true);
+            Play.ToMenu(keepData: true);
             PlayerManager player = Managers.playerManager;
             Assert.Contains("rewardedAdsButton: button", Play.Do("screen"));
 
@@ -82,7 +74,7 @@ namespace Tests
         [Fact]
         public void UnpaidSkinPurchaseLeavesTheSkinUnowned()
         {
-            NewStart();
+            Play.ToMenu();
             string store = Play.Do("click WindowMenu.SkinsButton", "screen");
             Assert.Contains("skinBuyButton: button\n", store);
 
@@ -97,7 +89,7 @@ namespace Tests
         [Fact]
         public void PaidSkinPurchaseMakesTheSkinOwnedAndRemovesAds()
         {
-            NewStart();
+            Play.ToMenu();
             Play.Do("click WindowMenu.SkinsButton");
             UnityPurchasing.testPurchasesPaid = true;
             try
