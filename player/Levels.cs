@@ -134,7 +134,8 @@ namespace Player
             Foot(trunk, 1.5f, 10, 1.5f, false);
             Add<MeshRenderer>(trunk);
             GameObject crown = Obj("Crown", trunk.transform, 0, 8, 0, 10);
-            Foot(crown, 6, 6, 6, false);
+            // The leaves stop no one (a trigger), but rays still meet them.
+            Foot(crown, 6, 6, 6, true);
             Add<MeshRenderer>(crown);
         }
 

@@ -44,7 +44,10 @@ namespace UnityEngine
         }
     }
 
-    // Moves its transform with no collision; its box is radius wide and height tall.
+    // Moves its transform, stopped by the solid (non-trigger) boxes it runs into, one axis after the
+    // other, so it slides along them; boxes it already overlaps, and its own, do not stop it. Its box is
+    // radius wide and height tall, always upright, around the centre placed by the transform (turned
+    // and scaled with it, as Unity places the capsule).
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
@@ -53,16 +56,54 @@ namespace UnityEngine
 
         public CollisionFlags Move(Vector3 motion)
         {
+            CollisionFlags flags = CollisionFlags.None;
+            if ((motion.x == 0 && motion.y == 0 && motion.z == 0) || !Bounds(out Vector3 c0, out Vector3 h))
+                return flags;
+            float[] c = { c0.x, c0.y, c0.z }, m = { motion.x, motion.y, motion.z }, half = { h.x, h.y, h.z };
+            const float eps = 1e-4f;
+            var solids = Physics.Boxes();
+            for (int i = 0; i < 3; i++)
+            {
+                if (m[i] == 0) continue;
+                float to = c[i] + m[i];
+                foreach (var box in solids)
+                {
+                    if (box.Key.isTrigger || Carried(box.Key.transform)) continue;
+                    float[] bc = { box.Value[0].x, box.Value[0].y, box.Value[0].z }, bh = { box.Value[1].x, box.Value[1].y, box.Value[1].z };
+                    bool across = true;
+                    for (int j = 0; j < 3; j++)
+                        if (j != i && Math.Abs(c[j] - bc[j]) >= half[j] + bh[j] - eps) across = false;
+                    if (!across) continue;
+                    if (m[i] > 0 && c[i] + half[i] <= bc[i] - bh[i] + eps && to + half[i] > bc[i] - bh[i])
+                    {
+                        to = bc[i] - bh[i] - half[i];
+                        flags |= i == 1 ? CollisionFlags.Above : CollisionFlags.Sides;
+                    }
+                    else if (m[i] < 0 && c[i] - half[i] >= bc[i] + bh[i] - eps && to - half[i] < bc[i] + bh[i])
+                    {
+                        to = bc[i] + bh[i] + half[i];
+                        flags |= i == 1 ? CollisionFlags.Below : CollisionFlags.Sides;
+                    }
+                }
+                c[i] = to;
+            }
             Vector3 p = transform.position;
-            transform.position = new Vector3(p.x + motion.x, p.y + motion.y, p.z + motion.z);
-            return CollisionFlags.None;
+            transform.position = new Vector3(p.x + c[0] - c0.x, p.y + c[1] - c0.y, p.z + c[2] - c0.z);
+            return flags;
+        }
+
+        // Its own colliders and those of what it carries (its children) move with it.
+        bool Carried(Transform t)
+        {
+            for (; t != null; t = t.parent) if (t == transform) return true;
+            return false;
         }
 
         internal override bool Bounds(out Vector3 centre, out Vector3 half)
         {
             Vector3 s = AbsScale();
             float r = radius * Math.Max(s.x, s.z);
-            centre = WorldCentre(center, transform.lossyScale);
+            centre = transform.TransformPoint(center);
             half = new Vector3(r, Math.Max(height * s.y / 2, r), r);
             return true;
         }

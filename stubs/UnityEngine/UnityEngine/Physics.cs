@@ -21,7 +21,7 @@ namespace UnityEngine
         static List<(Collider, Collider)> touching = new List<(Collider, Collider)>();
 
         // Enabled colliders of active objects, with their boxes.
-        static List<KeyValuePair<Collider, Vector3[]>> Boxes()
+        internal static List<KeyValuePair<Collider, Vector3[]>> Boxes()
         {
             var list = new List<KeyValuePair<Collider, Vector3[]>>();
             foreach (Collider c in Host.FindAll<Collider>())
