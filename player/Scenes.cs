@@ -82,6 +82,9 @@ namespace Player
             player.attackButtonKey = KeyCode.R;
             player.questHelpButtonKey = KeyCode.H;
             player.menuButtonKey = KeyCode.Escape;
+            // Each heap unit is worth 2 hunger and health (House.EatFromHeap's own example); at 10 the
+            // heap could never be eaten, since hunger would have to be below 100 - 10 * 10.
+            player.foodFromHeapMultiplier = 2;
 
             quests.questPrefabs = questPrefabs;
             Set(quests, "questHelpersObj", questPrefabs);
@@ -235,8 +238,10 @@ namespace Player
 
             // Texts whose parent panel the window shows and hides.
             game.aggroText = Label(windows, 23, "aggroText", UI("aggroPanel", g, false).transform);
+            // The panel is itself the text: LevelUp looks for it while the panel is still hidden, and
+            // Unity's GetComponentInChildren searches the object itself even when inactive (not its children).
             GameObject levelUp = UI("levelUpPanel", g, false);
-            UI<Text>("levelUpText", levelUp.transform);
+            levelUp.AddComponent<Text>();
             Set(game, "levelUpPanel", levelUp);
             Set(game, "levelUpAnim", levelUp.AddComponent<Animation>());
             game.childGrowScreenBlock = UI("childGrowScreen", g, false);

@@ -91,13 +91,15 @@ namespace UnityEngine
             return default(T);
         }
 
+        // As Unity documents it: the object itself is always searched, active or not; then only its
+        // children that are active in the hierarchy, depth-first.
         public T GetComponentInChildren<T>()
         {
-            if (!activeInHierarchy) return default(T);
             T found = GetComponent<T>();
-            if (found != null) return found;
+            if (found != null || !activeInHierarchy) return found;
             foreach (Transform child in _transform.children)
             {
+                if (!child.gameObject.activeSelf) continue;
                 found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null) return found;
             }
