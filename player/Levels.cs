@@ -131,7 +131,8 @@ namespace Player
         static void Tree(float x, float z)
         {
             GameObject trunk = Root("Tree", x, 0, z, 14);
-            Foot(trunk, 1.5f, 10, 1.5f, false);
+            // 1 m thick: a squirrel passing at x = 6 (house A's exit) just clears it.
+            Foot(trunk, 1, 10, 1, false);
             Add<MeshRenderer>(trunk);
             GameObject crown = Obj("Crown", trunk.transform, 0, 8, 0, 10);
             // The leaves stop no one (a trigger), but rays still meet them.

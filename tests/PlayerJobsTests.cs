@@ -124,9 +124,9 @@ namespace Tests
             Play.ToSummer();
             GoTo(0, 8.2f);
             Face(5, 8.2f);
-            // The trunk (layer 14, 1.5 m wide at (5, 0, 8)) stops a walk at its face, on the ground.
+            // The trunk (layer 14, 1 m thick at (5, 0, 8)) stops a walk at its face, on the ground.
             Play.Do("axis Vertical 1", "wait 1");
-            Assert.InRange(At.x, 3.7f, 4f);
+            Assert.InRange(At.x, 3.95f, 4.25f);
             Assert.Equal(0f, At.y, 0);
             Assert.False(Pm.playerMove.treeClimbEnabled);
 

@@ -59,7 +59,7 @@ namespace UnityEngine
             CollisionFlags flags = CollisionFlags.None;
             if ((motion.x == 0 && motion.y == 0 && motion.z == 0) || !Bounds(out Vector3 c0, out Vector3 h))
                 return flags;
-            float[] c = { c0.x, c0.y, c0.z }, m = { motion.x, motion.y, motion.z }, half = { h.x, h.y, h.z };
+            float[] c = { c0.x, c0.y, c0.z }, m = { motion.x, motion.y, motion.z }, half = { h.x, h.y, h.z }, d = { m[0], m[1], m[2] };
             const float eps = 1e-4f;
             var solids = Physics.Boxes();
             for (int i = 0; i < 3; i++)
@@ -77,18 +77,20 @@ namespace UnityEngine
                     if (m[i] > 0 && c[i] + half[i] <= bc[i] - bh[i] + eps && to + half[i] > bc[i] - bh[i])
                     {
                         to = bc[i] - bh[i] - half[i];
+                        d[i] = to - c[i];
                         flags |= i == 1 ? CollisionFlags.Above : CollisionFlags.Sides;
                     }
                     else if (m[i] < 0 && c[i] - half[i] >= bc[i] + bh[i] - eps && to - half[i] < bc[i] + bh[i])
                     {
                         to = bc[i] + bh[i] + half[i];
+                        d[i] = to - c[i];
                         flags |= i == 1 ? CollisionFlags.Below : CollisionFlags.Sides;
                     }
                 }
                 c[i] = to;
             }
             Vector3 p = transform.position;
-            transform.position = new Vector3(p.x + c[0] - c0.x, p.y + c[1] - c0.y, p.z + c[2] - c0.z);
+            transform.position = new Vector3(p.x + d[0], p.y + d[1], p.z + d[2]);
             return flags;
         }
 
