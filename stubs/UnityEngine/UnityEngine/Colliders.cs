@@ -44,10 +44,11 @@ namespace UnityEngine
         }
     }
 
-    // Moves its transform, stopped by the solid (non-trigger) boxes it runs into, one axis after the
-    // other, so it slides along them; boxes it already overlaps, and its own, do not stop it. Its box is
-    // radius wide and height tall, always upright, around the centre placed by the transform (turned
-    // and scaled with it, as Unity places the capsule).
+    // Moves its transform, stopped by the still solid (non-trigger) boxes it runs into (ground, trunks,
+    // floors), one axis after the other, so it slides along them. Boxes it already overlaps do not stop
+    // it, nor do moving bodies (controllers, navigation agents): as agents walk through it, it walks
+    // through them. Its box is radius wide and height tall, always upright, around the centre placed
+    // by the transform (turned and scaled with it, as Unity places the capsule).
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
@@ -68,7 +69,7 @@ namespace UnityEngine
                 float to = c[i] + m[i];
                 foreach (var box in solids)
                 {
-                    if (box.Key.isTrigger || Carried(box.Key.transform)) continue;
+                    if (box.Key.isTrigger || box.Key is CharacterController || box.Key.GetComponent<AI.NavMeshAgent>() != null) continue;
                     float[] bc = { box.Value[0].x, box.Value[0].y, box.Value[0].z }, bh = { box.Value[1].x, box.Value[1].y, box.Value[1].z };
                     bool across = true;
                     for (int j = 0; j < 3; j++)
@@ -92,13 +93,6 @@ namespace UnityEngine
             Vector3 p = transform.position;
             transform.position = new Vector3(p.x + d[0], p.y + d[1], p.z + d[2]);
             return flags;
-        }
-
-        // Its own colliders and those of what it carries (its children) move with it.
-        bool Carried(Transform t)
-        {
-            for (; t != null; t = t.parent) if (t == transform) return true;
-            return false;
         }
 
         internal override bool Bounds(out Vector3 centre, out Vector3 half)
