@@ -463,6 +463,7 @@ namespace Player
             UI_Bar ui = Add<UI_Bar>(bar);
             ui.mainFillImage = Bar("Fill", bar.transform);
             ui.animFillImage = Bar("AnimFill", bar.transform);
+            ui.mainFillImage.fillAmount = ui.animFillImage.fillAmount = 0f;
         }
 
         static Image Bar(string name, Transform parent)

@@ -207,6 +207,8 @@ namespace Player
             Set(game, "expBarAnim", game.expBarUI.animFillImage);
             Set(game, "freezeBar", Bar("freezeBar", g, false));
             game.childBarOutside = Bar("childBarOutside", g, false);
+            // The child's progress bar starts empty (an Image fills whole by default).
+            game.childBarOutside.mainFillImage.fillAmount = game.childBarOutside.animFillImage.fillAmount = 0f;
 
             windows.eatButton = Btn("eatButton", g);
             windows.pickButton = Btn("pickButton", g);

@@ -87,6 +87,10 @@ public class ChildManager : MonoBehaviour
         Managers.windowManager.windowGame.childIconBillboard = iconObj;
         Managers.windowManager.windowGame.childIconImage = iconObj != null ? iconObj.GetComponentInChildren<Image>() : null;
 
+        // The outside bar shows the loaded progress of the stage.
+        if (childStage < neededStageProgressValue.Length)
+            Managers.windowManager.windowGame.childBarOutside.SetValueInstant(curStageProgressValue / neededStageProgressValue[childStage]);
+
         // The new child starts not called. Its own DISABLED entry is run so it starts hidden; a
         // request equal to the stored state would be ignored.
         state = ChildScript.ChildState.DISABLED;
@@ -144,6 +148,9 @@ public class ChildManager : MonoBehaviour
     private IEnumerator ChildReleaseScreen()
     {
         Managers.windowManager.windowGame.ChildRelease();
+        // The grown child leaves the player: its buttons are gone from now on.
+        if (state != ChildScript.ChildState.DISABLED && state != ChildScript.ChildState.NEST_SITTING)
+            ChangeState(ChildScript.ChildState.RELEASE);
         yield return new WaitForSeconds(releaseScreenTime);
         Managers.windowManager.windowGame.ChildReleaseEnd();
     }
