@@ -153,7 +153,11 @@ namespace Player
             windows.windowLoadingObject = loading.gameObject;
             windows.resumeButton = Btn("resumeButton", loading.transform, false);
             Set(loading, "resumeButtonObj", windows.resumeButton.gameObject);
-            loading.adviceQueue = (WindowLoading.Advice[])Enum.GetValues(typeof(WindowLoading.Advice));
+            // SeasonManager turns the tips to index 2 when winter comes: the winter tip stands there.
+            var advice = new System.Collections.Generic.List<WindowLoading.Advice>((WindowLoading.Advice[])Enum.GetValues(typeof(WindowLoading.Advice)));
+            advice.Remove(WindowLoading.Advice.Digg);
+            advice.Insert(2, WindowLoading.Advice.Digg);
+            loading.adviceQueue = advice.ToArray();
             Set(loading, "adviceSprites", Named(Enum.GetNames(typeof(WindowLoading.Advice))));
 
             WindowSettings settings = Window<WindowSettings>("WindowSettings", canvas);

@@ -112,9 +112,6 @@ public class SeasonManager : MonoBehaviour
     #endregion DATA_SAVE_LOAD
     public void LoadSeasonScene(bool tryNextSeason = false)
     {
-        // The player is saved before the season swap, and the managers are saved afterwards, so
-        // the file holds the season being loaded.
-        Managers.playerManager.SaveGame();
         if (tryNextSeason && CheckSeason())
         {
             Season temp = curSeason;
@@ -128,8 +125,8 @@ public class SeasonManager : MonoBehaviour
             if (Managers.questManager.questSpawner.curQuest != null)
             {
                 // An active quest does not carry across seasons. It is closed with -1 and its HUD
-                // text is cleared.
-                Managers.questManager.questSpawner.QuestCompleted(-1);
+                // text is cleared; the loaded level offers the next one.
+                Managers.questManager.questSpawner.QuestCompleted(-1, false);
                 Managers.windowManager.windowGame.questReward.text = string.Empty;
                 Managers.windowManager.windowGame.questProgress.text = string.Empty;
                 Managers.windowManager.windowGame.questName.text = string.Empty;
@@ -149,6 +146,9 @@ public class SeasonManager : MonoBehaviour
             isSeasonChanged = false;
         }
 
+        // The player is saved after the season swap, so a dropped quest stays dropped, and the
+        // managers' file holds the season being loaded.
+        Managers.playerManager.SaveGame();
         Managers.saveManager.SaveData();
 
         Managers.windowManager.windowLoading.Open();
