@@ -17,7 +17,6 @@ namespace Player
         static readonly List<GameObject> roots = new List<GameObject>();
         static PlayerScript player;
         static GameObject backPos, nestPos;
-        static ChildScript child;
 
         public static void BuildMain()
         {
@@ -56,16 +55,14 @@ namespace Player
             if (winter) Snowflakes(squirrel);
         }
 
-        // Every root gets the editor's blank values; then the script references that the editor
-        // leaves empty (None) until the game sets them are emptied again.
+        // Every root gets the editor's blank values; then the object reference that the editor
+        // leaves empty (None) until the game sets it is emptied again.
         static void Finish()
         {
             foreach (GameObject root in roots) Fill(root);
             roots.Clear();
-            Unfill(player, "curTargetHouse", "pickedItem", "pickedItemObj", "snowHeap");
-            if (child != null) Unfill(child, "curPlayerTarget", "curFood");
+            Unfill(player, "pickedItemObj");
             player = null;
-            child = null;
         }
 
         static GameObject Root(string name, float x = 0, float y = 0, float z = 0, int layer = 0)
@@ -436,7 +433,7 @@ namespace Player
         {
             GameObject go = Root("Child");
             go.transform.position = nestPos.transform.position;
-            child = Add<ChildScript>(go);
+            ChildScript child = Add<ChildScript>(go);
             ChildNeedsScript needs = Add<ChildNeedsScript>(go);
             needs.childNeedChance = new float[] { 0.5f, 0.5f, 0.5f, 0.3f, 0.3f, 0.3f, 0f, 0.3f };
             NavMeshAgent agent = Add<NavMeshAgent>(go);
