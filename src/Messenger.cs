@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Event bus with string keys and parameterless handlers. By default a broadcast that nobody
-/// listens to is an error (MessengerMode.REQUIRE_LISTENER). A handler added twice is called twice.
+/// Event bus with string keys and parameterless handlers. A broadcast that nobody listens to is
+/// an error (MessengerMode.REQUIRE_LISTENER). A handler added twice is called twice.
 /// </summary>
 public static class Messenger
 {
@@ -31,17 +31,12 @@ public static class Messenger
 
     public static void Broadcast(string eventType)
     {
-        Broadcast(eventType, MessengerMode.REQUIRE_LISTENER);
-    }
-
-    public static void Broadcast(string eventType, MessengerMode mode)
-    {
         Action handlers;
         if (eventTable.TryGetValue(eventType, out handlers))
         {
             handlers();
         }
-        else if (mode == MessengerMode.REQUIRE_LISTENER)
+        else
         {
             throw new InvalidOperationException("Broadcasting message \"" + eventType + "\" but no listener found.");
         }

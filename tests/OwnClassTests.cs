@@ -23,14 +23,12 @@ namespace Tests
             Assert.Equal((1, 1), (a, b));
 
             Messenger.RemoveListener(key, countA);
-            Messenger.Broadcast(key, MessengerMode.DONT_REQUIRE_LISTENER);
+            Messenger.Broadcast(key);
             Assert.Equal((1, 2), (a, b));
 
             Messenger.RemoveListener(key, countB);
             Messenger.RemoveListener(key, countB);
             Assert.Throws<InvalidOperationException>(() => Messenger.Broadcast(key));
-            Assert.Throws<InvalidOperationException>(() => Messenger.Broadcast(key, MessengerMode.REQUIRE_LISTENER));
-            Messenger.Broadcast(key, MessengerMode.DONT_REQUIRE_LISTENER);
             Assert.Equal((1, 2), (a, b));
         }
 
