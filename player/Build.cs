@@ -61,6 +61,12 @@ namespace Player
             }
         }
 
+        // Sets an inspector field, private [SerializeField] ones included.
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        }
+
         static readonly MethodInfo AddComponentMethod = typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes);
 
         // AddComponent by Type, through the engine's generic form.

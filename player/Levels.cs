@@ -87,11 +87,6 @@ namespace Player
             return new Vector3((float)Math.Round(radius * Math.Cos(a), 3), 0, (float)Math.Round(radius * Math.Sin(a), 3));
         }
 
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-        }
-
         static void Unfill(Component c, params string[] fields)
         {
             foreach (string field in fields)
@@ -122,7 +117,7 @@ namespace Player
         static void Halo(GameObject go)
         {
             Type halo = typeof(GameObject).Assembly.GetType("UnityEngine.Halo");
-            if (halo != null) typeof(GameObject).GetMethod("AddComponent", Type.EmptyTypes).MakeGenericMethod(halo).Invoke(go, null);
+            if (halo != null) Add(go, halo);
         }
 
         static void Tree(float x, float z)

@@ -1,8 +1,8 @@
 using System;
-using System.Reflection;
 using Telranex;
 using UnityEngine;
 using UnityEngine.UI;
+using static Player.Build;
 
 namespace Player
 {
@@ -343,12 +343,6 @@ namespace Player
             float[] values = new float[count];
             for (int i = 0; i < count; i++) values[i] = 1f;
             return values;
-        }
-
-        // Sets an inspector field, private [SerializeField] ones included.
-        static void Set(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
         }
     }
 }
