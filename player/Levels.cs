@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Telranex;
 using UnityEngine;
 using UnityEngine.AI;
@@ -61,7 +60,9 @@ namespace Player
         {
             foreach (GameObject root in roots) Fill(root);
             roots.Clear();
-            Unfill(player, "pickedItemObj");
+            player.pickedItemObj.SetActive(false);
+            UnityEngine.Object.Destroy(player.pickedItemObj);
+            player.pickedItemObj = null;
             player = null;
         }
 
@@ -85,22 +86,6 @@ namespace Player
         {
             double a = degrees * Math.PI / 180;
             return new Vector3((float)Math.Round(radius * Math.Cos(a), 3), 0, (float)Math.Round(radius * Math.Sin(a), 3));
-        }
-
-        static void Unfill(Component c, params string[] fields)
-        {
-            foreach (string field in fields)
-            {
-                FieldInfo f = c.GetType().GetField(field);
-                object blank = f.GetValue(c);
-                GameObject go = blank as GameObject ?? (blank as Component)?.gameObject;
-                if (go != null)
-                {
-                    go.SetActive(false);
-                    UnityEngine.Object.Destroy(go);
-                }
-                f.SetValue(c, null);
-            }
         }
 
         // A character placeholder: Animator on the object, a skinned body and, if asked, an icon mesh.
