@@ -34,15 +34,6 @@ namespace Tests
             return Play.Do("axis Vertical 1", "wait " + seconds, "axis Vertical 0");
         }
 
-        // Turns right to house A (axis 1) or left to house B (axis -1), 10 m off, walks in and enters:
-        // the Find Home quest is done.
-        static void EnterHouse(string axis = "1")
-        {
-            Turn(axis, "0.26");
-            Walk("2");
-            Play.Do("click WindowGame.SpecialButton");
-        }
-
         // Drops the offered quest (the cancel button comes on a few seconds after an offer, the next
         // offer follows 3 s after a drop) until `name` is offered; returns that screen.
         static string OfferUntil(string name)
@@ -160,7 +151,7 @@ namespace Tests
         public void HuntQuestCountsTheKillOfItsCreatureWhichComesBack()
         {
             Play.ToSummer();
-            EnterHouse();
+            Play.EnterHouse();
             // Precondition that long play would give: the mouse hunt is one offer in about six, ~50 s of
             // dropping quests each time on average.
             InPlaceOfTheOffer(11);
@@ -209,7 +200,7 @@ namespace Tests
             Assert.Contains("[WindowGame]", back);
 
             long exp = Managers.playerManager.totalExp;
-            EnterHouse();
+            Play.EnterHouse();
             string done = Play.Do("screen");
             Assert.Contains("questReward: +60", done);
             Assert.Contains("questHelpButton: button (off)", done);
@@ -246,7 +237,7 @@ namespace Tests
             Play.Do("wait 2");
             Walk("0.4");
             Play.Do("click WindowGame.PickButton"); // the acorn at (0,0,3)
-            EnterHouse();
+            Play.EnterHouse();
             string offered = OfferUntil("Collect food");
             string needed = Regex.Match(offered, @"questProgress: 0/(\d)").Groups[1].Value;
             Assert.Contains("questProgress: 1/" + needed, Play.Do("click WindowGame.PickButton", "wait 1", "screen")); // dropped in the house
@@ -282,7 +273,7 @@ namespace Tests
         public void TerritoryExploredCompletesTheExploreQuest()
         {
             Play.ToSummer();
-            EnterHouse("-1");
+            Play.EnterHouse("-1");
             // Precondition that long play would give: level 3 (215 XP) and the explore quest, one offer
             // in a dozen or so at that level.
             Managers.playerManager.level = 3;

@@ -76,7 +76,7 @@ namespace Tests
         public void EatingFromAHeapSmallerThanTheNeedTakesTheWholeHeap()
         {
             Play.ToSummer();
-            ServiceTests.EnterHouseA();
+            Play.EnterHouse();
             PlayerManager player = Managers.playerManager;
             // Set directly: a heap of 3 (food comes in tens), a need of 5, and foodFromHeapMultiplier
             // 0. The heap feeds only a need above 10 units times that multiplier, so a need under 10
@@ -94,7 +94,7 @@ namespace Tests
         public void HouseStateUpdateSetsItsOwnWifesChildFlag()
         {
             Play.ToSummer();
-            ServiceTests.EnterHouseA();
+            Play.EnterHouse();
             House a = Managers.playerManager.house, b = Managers.playerManager.houses[1];
             Assert.NotSame(a, b);
             // Every game path updates the player's own house, where "this house" and "the player's
@@ -146,7 +146,7 @@ namespace Tests
         public void SkinBoughtForAcornsCostsItsPriceOnce()
         {
             Play.ToSummer();
-            ServiceTests.EnterHouseA();
+            Play.EnterHouse();
             House a = Managers.playerManager.house, b = Managers.playerManager.houses[1];
             // Full heaps stand for the gathering it takes to fill them: 20 in the player's house A, 20 in B.
             a.curFood = 20;
@@ -195,7 +195,7 @@ namespace Tests
             Play.Do("click WindowMenu.BackClose", "wait 1", "click WindowLoading.BackClose");
             Check("Main", health + store.cyborg_healthInc, exp, attack, 1 + store.cyborg_attackDamageInc);
             // Sleeping in house A once the season is over loads the next season's scene.
-            ServiceTests.EnterHouseA();
+            Play.EnterHouse();
             SleepToNextSeason(30);
             Check("Winter", health + store.cyborg_healthInc, exp, attack, 1 + store.cyborg_attackDamageInc);
             SleepToNextSeason(20);
@@ -206,7 +206,8 @@ namespace Tests
         // then up to the nest and to sleep, which ends in the next season's scene.
         static void SleepToNextSeason(int minutes)
         {
-            Play.Do("click WindowGame.SeasonProgressButton " + minutes, "axis Vertical 1", "wait 0.5", "axis Vertical 0", "wait 0.2");
+            Play.Do("click WindowGame.SeasonProgressButton " + minutes);
+            Play.ToNest();
             Assert.Equal(WindowManager.SpecialButtonState.SLEEP, Managers.windowManager.specialButtonState);
             Play.Do("click WindowGame.SpecialButton", "wait 7", "click WindowLoading.BackClose", "wait 0.5");
         }

@@ -9,16 +9,6 @@ namespace Tests
     // Menu, skins, settings, ads, analytics, cameras and loading tips, driven by the player's commands.
     public class MenuStoreTests
     {
-        // From the start: turn right, walk into house A's entry and enter it.
-        static readonly string[] IntoHouseA =
-        {
-            "axis Horizontal 1", "wait 0.3", "axis Horizontal 0", "axis Vertical 1", "wait 1.8", "axis Vertical 0",
-            "click WindowGame.SpecialButton", "wait 0.5"
-        };
-
-        // Inside the house: walk 3 m ahead onto the nest place, where the special button offers sleep.
-        static readonly string[] ToTheNest = { "axis Vertical 1", "wait 0.6", "axis Vertical 0", "wait 0.5" };
-
         static PlayerManager Player { get { return Managers.playerManager; } }
 
         static string Squirrel(string screen)
@@ -68,7 +58,7 @@ namespace Tests
         static void ToStoreWithFortyAcorns()
         {
             Play.ToSummer();
-            Play.Do(IntoHouseA);
+            Play.EnterHouse();
             Play.Do("click WindowGame.MenuButton", "click AdScript.RewardedAdShow", "click WindowMenu.SkinsButton");
             Assert.Equal(40, Player.totalCornAmount);
         }
@@ -162,8 +152,8 @@ namespace Tests
         static string SleepWithTheAdDue()
         {
             Play.ToSummer();
-            Play.Do(IntoHouseA);
-            Play.Do(ToTheNest);
+            Play.EnterHouse();
+            Play.ToNest();
             return Play.Do("wait 13", "click WindowGame.SpecialButton", "wait 7", "screen");
         }
 
@@ -191,8 +181,8 @@ namespace Tests
             Play.ToSummer();
             // The countdown runs on the device clock (real time, 2 minutes): shortened to 2 s.
             Player.adScript.blockInterval = 2000;
-            Play.Do(IntoHouseA);
-            Play.Do(ToTheNest);
+            Play.EnterHouse();
+            Play.ToNest();
             string ad = Play.Do("wait 13", "click WindowGame.SpecialButton", "wait 7", "screen");
             Assert.Matches("adTime: 0:[12]\n", ad);
             DateTime end = DateTime.Now.AddSeconds(10);
@@ -205,8 +195,8 @@ namespace Tests
         public void SleepBeforeTheAdIsDueWakesWithoutAnAd()
         {
             Play.ToSummer();
-            Play.Do(IntoHouseA);
-            Play.Do(ToTheNest);
+            Play.EnterHouse();
+            Play.ToNest();
             string screen = Play.Do("click WindowGame.SpecialButton", "wait 7", "screen");
             Assert.DoesNotContain("[WindowAd]", screen);
             Assert.Contains("[WindowGame]", screen);
@@ -299,7 +289,7 @@ namespace Tests
             Assert.True(Vector3.Distance(camera.position, target.position) < 0.1f);
             Assert.True(camera.position.x < -4f);
 
-            Play.Do(IntoHouseA[3..]);
+            Play.Do("axis Vertical 1", "wait 1.8", "axis Vertical 0", "click WindowGame.SpecialButton", "wait 0.5");
             Assert.True(Player.insideHouse);
             Assert.True(Vector3.Distance(camera.position, target.position) < 0.1f);
             Assert.True(camera.position.y > 20f);

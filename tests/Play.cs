@@ -48,5 +48,20 @@ namespace Tests
             ToMenu(keepData);
             Do("click WindowMenu.BackClose", "wait 1", "click WindowLoading.BackClose");
         }
+
+        // From the summer start: turns right to house A at (10, 0, 0) (turn "-1": left to house B at
+        // (-10, 0, 0)), walks into its entry and enters it. Inside, the squirrel faces +z.
+        public static void EnterHouse(string turn = "1")
+        {
+            Do("axis Horizontal " + turn, "wait 0.25", "axis Horizontal 0", "axis Vertical 1", "wait 1.7", "axis Vertical 0",
+                "wait 0.2", "click WindowGame.SpecialButton", "wait 0.2");
+            Assert.True(Managers.playerManager.insideHouse);
+        }
+
+        // Inside a house, from its entry: 3 m ahead onto the nest's place, where the special button offers sleep.
+        public static void ToNest()
+        {
+            Do("axis Vertical 1", "wait 0.6", "axis Vertical 0", "wait 0.5");
+        }
     }
 }

@@ -22,15 +22,6 @@ namespace Tests
             Play.Do("axis Vertical 1", "wait " + N(metres / 5f - 0.04f), "axis Vertical 0", "wait 0.2");
         }
 
-        // From the summer start into house A (10, 0, 0) and onto its nest, 3 m ahead of the entry.
-        static void ToNestA()
-        {
-            Turn(90);
-            Walk(8);
-            Play.Do("click WindowGame.SpecialButton", "wait 0.5");
-            Walk(3);
-        }
-
         // Sleeps on the nest; watches the ad if one is due; waits for the next scene's loading window.
         static void SleepInHouse()
         {
@@ -43,7 +34,8 @@ namespace Tests
         {
             Play.ToSummer();
             Play.Do("click WindowGame.SeasonProgressButton 30");
-            ToNestA();
+            Play.EnterHouse();
+            Play.ToNest();
             SleepInHouse();
             Play.Do("click WindowLoading.BackClose", "wait 0.5");
         }
@@ -75,7 +67,8 @@ namespace Tests
             Play.Do("click WindowGame.SeasonProgressButton 30");
             Assert.Contains("seasonProgressBar: 1.00", Menu());
 
-            ToNestA();
+            Play.EnterHouse();
+            Play.ToNest();
             Play.Do("wait 3.5"); // the next quest after Find Home
             Assert.NotNull(Managers.questManager.questSpawner.curQuest);
             SleepInHouse();
@@ -106,7 +99,8 @@ namespace Tests
         {
             Play.ToSummer();
             Play.Do("click WindowGame.SeasonProgressButton 29");
-            ToNestA();
+            Play.EnterHouse();
+            Play.ToNest();
             int sleep = Managers.playerManager.curSleep;
             SleepInHouse();
             Play.Do("wait 4");

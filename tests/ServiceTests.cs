@@ -7,17 +7,6 @@ namespace Tests
     // skin store's purchases (unpaid, and paid only when a test switches the store stand-in).
     public class ServiceTests
     {
-        // Starts to the menu as a new process would. The store's controller is a static of
-        // Purchaser: left over from an earlier start in this test process, it would keep answering
-        // that start's Purchaser and leave this one uninitialised.
-        // From the summer start: turn right, walk into house A's entry and press the special button.
-        internal static void EnterHouseA()
-        {
-            Play.Do("axis Horizontal 1", "wait 0.25", "axis Horizontal 0", "axis Vertical 1", "wait 1.7", "axis Vertical 0",
-                "wait 0.2", "click WindowGame.SpecialButton", "wait 0.2");
-            Assert.True(Managers.playerManager.insideHouse);
-        }
-
         [Fact]
         public void AchievementsAndScoresReportedShowInTheMenu()
         {
@@ -26,7 +15,7 @@ namespace Tests
             string before = Play.Do("wait 3", "click WindowGame.MenuButton", "click WindowMenu.AchievementsButton", "click WindowMenu.BackClose");
             Assert.Contains("home_sweet_home (CgkImMuKmtgNEAIQBg): 0%", before);
 
-            EnterHouseA();
+            Play.EnterHouse();
             string list = Play.Do("click WindowGame.MenuButton", "click WindowMenu.AchievementsButton");
             Assert.Contains("home_sweet_home (CgkImMuKmtgNEAIQBg): completed", list);
             Assert.Contains("homes_sweet_homes (CgkImMuKmtgNEAIQBw): 0%", list);
