@@ -11,11 +11,6 @@ namespace Tests
     {
         static PlayerManager Player { get { return Managers.playerManager; } }
 
-        static string Squirrel(string screen)
-        {
-            return screen.Split('\n')[1];
-        }
-
         [Fact]
         public void MenuOpensOverThePausedGameShowsTheCountsAndResumes()
         {
