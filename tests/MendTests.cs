@@ -43,10 +43,14 @@ namespace Tests
             Assert.Equal(paused, cinematic.curLerp);
             Play.Do("key M", "key N", "wait 0.5");
             Assert.True(cinematic.curLerp < paused);
+            float x = cinematic.transform.position.x;
+            Play.Do("key B", "wait 0.5");
+            Assert.True(cinematic.transform.position.x > x);
 
             Play.Do("key C");
             Assert.False(cinematic.isActive);
             Assert.True(follow.enabled);
+            Assert.Same(follow, Camera.main);
             Assert.Equal(1f, canvas.alpha);
         }
 

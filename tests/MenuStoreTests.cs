@@ -7,6 +7,7 @@ using Xunit;
 namespace Tests
 {
     // Menu, skins, settings, ads, analytics, cameras and loading tips, driven by the player's commands.
+    // The cinematic camera's keys are tested in MendTests (their join).
     public class MenuStoreTests
     {
         static PlayerManager Player { get { return Managers.playerManager; } }
@@ -288,26 +289,6 @@ namespace Tests
             Assert.True(Player.insideHouse);
             Assert.True(Vector3.Distance(camera.position, target.position) < 0.1f);
             Assert.True(camera.position.y > 20f);
-        }
-
-        [Fact]
-        public void CinematicCameraPlaysOnItsKeysForwardBackwardAndPaused()
-        {
-            Play.ToSummer();
-            Play.Do("key C", "wait 1");
-            Assert.Equal("CinematicCamera", Camera.main.name);
-            Transform cine = Camera.main.transform;
-            float x = cine.position.x;
-            Assert.True(x > -20f);
-            Play.Do("key M", "wait 1");
-            Assert.Equal(x, cine.position.x);
-            Play.Do("key M", "key N", "wait 0.5");
-            Assert.True(cine.position.x < x);
-            x = cine.position.x;
-            Play.Do("key B", "wait 0.5");
-            Assert.True(cine.position.x > x);
-            Play.Do("key C");
-            Assert.Equal("Main Camera", Camera.main.name);
         }
 
         [Fact]
