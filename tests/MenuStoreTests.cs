@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests
 {
     // Menu, skins, settings, ads, analytics, cameras and loading tips, driven by the player's commands.
-    // The cinematic camera's keys are tested in MendTests (their join).
+    // The cinematic camera's keys are tested in MendTests (their join), a purchase for money in ServiceTests.
     public class MenuStoreTests
     {
         static PlayerManager Player { get { return Managers.playerManager; } }
@@ -102,17 +102,6 @@ namespace Tests
             Play.Do("click WindowStore.SkinCornBuyButton");
             Assert.Equal(30, Player.totalCornAmount);
             Assert.Equal(10, Player.house.curFood);
-        }
-
-        [Fact]
-        public void SkinBoughtForMoneyIsNotPaidAndStaysUnowned()
-        {
-            Play.ToMenu();
-            string output = Play.Do("click WindowMenu.SkinsButton", "click WindowStore.SkinBuyButton", "screen");
-            Assert.Contains("not paid", output);
-            Assert.False(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
-            Assert.DoesNotContain("inStockText", output);
-            Assert.Contains("skinSelectButton: button (off)", output);
         }
 
         [Fact]

@@ -72,6 +72,7 @@ namespace Tests
             store = Play.Do("screen");
             Assert.Contains("skinBuyButton: button\n", store);
             Assert.DoesNotContain("inStockText", store);
+            Assert.Contains("skinSelectButton: button (off)", store);
             Assert.True(Managers.playerManager.adScript.adEnable);
         }
 
