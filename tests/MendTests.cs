@@ -152,16 +152,15 @@ namespace Tests
             Play.ToSummer();
             Play.EnterHouse();
             House a = Managers.playerManager.house, b = Managers.playerManager.houses[1];
-            // Full heaps stand for the gathering it takes to fill them: 20 in the player's house A, 20 in B.
-            a.curFood = 20;
-            b.curFood = 20;
-
-            string store = Play.Do("click WindowGame.MenuButton", "click WindowMenu.SkinsButton", "screen");
+            // The rewarded ad's 100 acorns fill both heaps: 20 in the player's house A, 20 in B.
+            string store = Play.Do("click WindowGame.MenuButton", "click AdScript.RewardedAdShow", "click WindowMenu.SkinsButton", "screen");
+            Assert.Equal((20, 20), (a.curFood, b.curFood));
             Assert.Contains("skinCornBuyText: 10", store);
             Assert.Contains("skinCornBuyButton: button\n", store);
             store = Play.Do("click WindowStore.SkinCornBuyButton", "screen");
             Assert.Equal(10, a.curFood);
             Assert.Equal(20, b.curFood);
+            Assert.Equal(30, Managers.playerManager.totalCornAmount);
             Assert.Contains("cornAmountText:  x 30", store);
             Assert.True(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
         }

@@ -7,7 +7,8 @@ using Xunit;
 namespace Tests
 {
     // Menu, skins, settings, ads, analytics, cameras and loading tips, driven by the player's commands.
-    // The cinematic camera's keys are tested in MendTests (their join), a purchase for money in ServiceTests.
+    // The cinematic camera's keys are tested in MendTests (their join), as is a price
+    // within the player's house (the SpendCorn mend); a purchase for money in ServiceTests.
     public class MenuStoreTests
     {
         static PlayerManager Player { get { return Managers.playerManager; } }
@@ -93,15 +94,6 @@ namespace Tests
             Play.Do("click WindowGame.MenuButton", "click WindowMenu.SkinsButton", "click WindowStore.NextSkinButton",
                 "click WindowStore.NextSkinButton", "click WindowStore.SkinSelectButton skin_simple");
             Assert.Equal(5f, Player.playerMove.moveSpeed);
-        }
-
-        [Fact]
-        public void AcornPriceWithinThePlayersHouseIsChargedOnce()
-        {
-            ToStoreWithFortyAcorns();
-            Play.Do("click WindowStore.SkinCornBuyButton");
-            Assert.Equal(30, Player.totalCornAmount);
-            Assert.Equal(10, Player.house.curFood);
         }
 
         [Fact]
