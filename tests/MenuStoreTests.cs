@@ -7,8 +7,8 @@ using Xunit;
 namespace Tests
 {
     // Menu, skins, settings, ads, analytics, cameras and loading tips, driven by the player's commands.
-    // The cinematic camera's keys are tested in MendTests (their join), as is a price
-    // within the player's house (the SpendCorn mend); a purchase for money in ServiceTests.
+    // Tested elsewhere: the cinematic camera's keys and an acorn price within the player's house
+    // (MendTests), a purchase for money (ServiceTests), a sleep before the ad is due (PlayerJobsTests).
     public class MenuStoreTests
     {
         static PlayerManager Player { get { return Managers.playerManager; } }
@@ -166,17 +166,6 @@ namespace Tests
             while (Managers.windowManager.windowAdObject.activeSelf && DateTime.Now < end) Play.Do("wait 1");
             Assert.Contains("[WindowGame]", Play.Do("wait 1", "screen"));
             Assert.Equal(0, Player.totalCornAmount);
-        }
-
-        [Fact]
-        public void SleepBeforeTheAdIsDueWakesWithoutAnAd()
-        {
-            Play.ToSummer();
-            Play.EnterHouse();
-            Play.ToNest();
-            string screen = Play.Do("click WindowGame.SpecialButton", "wait 7", "screen");
-            Assert.DoesNotContain("[WindowAd]", screen);
-            Assert.Contains("[WindowGame]", screen);
         }
 
         // Walks to the toadstool 12 m ahead and eats it: 10 damage, death with 5 health left.

@@ -317,7 +317,9 @@ namespace Tests
             Play.Do("wait 9");
             Assert.False(Pm.sleeping);
             Assert.False(Managers.windowManager.blockScreen.gameObject.activeSelf);
-            Assert.DoesNotContain("[WindowAd]", Play.Do("screen"));
+            string woke = Play.Do("screen");
+            Assert.DoesNotContain("[WindowAd]", woke);
+            Assert.Contains("[WindowGame]", woke);
         }
 
         [Fact]
