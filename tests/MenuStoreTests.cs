@@ -125,10 +125,10 @@ namespace Tests
             Assert.Equal(LanguageScript.windowTexts[0, 17], Managers.windowManager.windowsText[17].text);
         }
 
-        // Enters house A, waits until the ad is due (spawnInterval after the level load), sleeps on the nest place.
+        // From the summer start: enters house A, waits until the ad is due (spawnInterval after the
+        // level load), sleeps on the nest place.
         static string SleepWithTheAdDue()
         {
-            Play.ToSummer();
             Play.EnterHouse();
             Play.ToNest();
             return Play.Do("wait 13", "click WindowGame.SpecialButton", "wait 7", "screen");
@@ -137,6 +137,7 @@ namespace Tests
         [Fact]
         public void SleepWithTheAdDueOpensTheAdWindowAndTheShownAdGivesHalfTheReward()
         {
+            Play.ToSummer();
             string ad = SleepWithTheAdDue();
             Assert.Contains("[WindowAd]", ad);
             Assert.DoesNotContain("[WindowGame]", ad);
@@ -158,9 +159,7 @@ namespace Tests
             Play.ToSummer();
             // The countdown runs on the device clock (real time, 2 minutes): shortened to 2 s.
             Player.adScript.blockInterval = 2000;
-            Play.EnterHouse();
-            Play.ToNest();
-            string ad = Play.Do("wait 13", "click WindowGame.SpecialButton", "wait 7", "screen");
+            string ad = SleepWithTheAdDue();
             Assert.Matches("adTime: 0:[12]\n", ad);
             DateTime end = DateTime.Now.AddSeconds(10);
             while (Managers.windowManager.windowAdObject.activeSelf && DateTime.Now < end) Play.Do("wait 1");
