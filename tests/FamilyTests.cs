@@ -213,32 +213,5 @@ namespace Tests
             Messenger.Broadcast(GameEvent.CHILD_SPECIAL_BUTTON);
             Assert.Equal(ChildScript.ChildState.DRINK, Child.state);
         }
-
-        [Fact]
-        public void SaveDataRoundTripsAndNullKeepsTheDefaults()
-        {
-            Play.ToMenu();
-            Child.AddStageProgress(1);
-            Child.AddStageProgress(42);
-            ChildManager.SaveDataClass saved = Child.SaveData();
-
-            Child.LoadData(null);
-            Assert.Equal(1, Child.childStage);
-            Assert.Equal(42f, Child.curStageProgressValue);
-
-            Child.AddStageProgress(100);
-            Child.LoadData(saved);
-            Assert.Equal(1, Child.childStage);
-            Assert.Equal(42f, Child.curStageProgressValue);
-            Assert.Equal(Child.startStageScale[1], Child.curScale);
-
-            // An unreadable managers' file hands LoadData null: a fresh start with no child.
-            Play.Do("quit");
-            System.IO.File.WriteAllText(Play.dataPath + "ManagersData.dat", "broken");
-            Play.ToMenu(keepData: true);
-            Assert.Equal(0, Child.childStage);
-            Assert.Equal(0f, Child.curStageProgressValue);
-            Assert.Equal(Child.startStageScale[0], Child.curScale);
-        }
     }
 }

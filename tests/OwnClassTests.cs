@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Rules of the game's added classes: the Messenger's listeners, the bar's timed fills, the item
-    // counts' save round trip.
+    // Rules of the game's added classes: the Messenger's listeners, the bar's timed fills, the
+    // managers' blocks read from a damaged file.
     public class OwnClassTests
     {
         [Fact]
@@ -74,31 +74,27 @@ namespace Tests
             Assert.Equal("hidden", done);
         }
 
+        // The counts' and the child's round trip through the managers' file is seen from the player
+        // in SeasonSaveTests (winter) and FamilyTests.
         [Fact]
-        public void ItemCountsSurviveTheManagersSaveAndADamagedOneKeepsTheDefaults()
+        public void ADamagedManagersFileLeavesTheItemCountsAndTheChildAtTheirDefaults()
         {
             Play.ToMenu();
             string file = Play.dataPath + "ManagersData.dat";
             Assert.False(File.Exists(file));
             Assert.True(Managers.itemManager.dataLoadComplete);
-            // Ice acorns are picked (and snow dug) only in winter: these counts stand for some.
-            Managers.itemManager.curIceCorns = 7;
-            Managers.itemManager.curDigged = 2;
-            Play.Do("click WindowMenu.BackClose", "wait 1");
-            Assert.True(File.Exists(file));
 
-            Play.ToMenu(keepData: true);
-            Assert.Equal(7, Managers.itemManager.curIceCorns);
-            Assert.Equal(2, Managers.itemManager.curDigged);
-            Assert.Contains("iceCornAmountText:  7/20", Play.Do("screen"));
-
-            // An unreadable file hands the managers null: the counts keep their defaults.
+            // An unreadable file hands the managers null: they keep their defaults.
             File.WriteAllText(file, "damaged");
             Play.ToMenu(keepData: true);
             Assert.Equal(0, Managers.itemManager.curIceCorns);
             Assert.True(Managers.itemManager.dataLoadComplete);
             Assert.True(Managers.saveManager.dataLoadComplete);
             Assert.Contains("iceCornAmountText:  0/20", Play.Do("screen"));
+            ChildManager child = Managers.childManager;
+            Assert.Equal(0, child.childStage);
+            Assert.Equal(0f, child.curStageProgressValue);
+            Assert.Equal(child.startStageScale[0], child.curScale);
         }
     }
 }
