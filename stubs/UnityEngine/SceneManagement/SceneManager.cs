@@ -3,7 +3,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -35,8 +35,6 @@ namespace UnityEngine.SceneManagement
             Host.RequestLoad(sceneName);
             return new AsyncOperation();
         }
-
-        public static Scene GetActiveScene() { return Host.activeScene; }
 
         internal static void Raise(Scene scene)
         {

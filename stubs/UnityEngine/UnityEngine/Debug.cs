@@ -7,9 +7,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
 
-        public static void LogWarning(object message) { Console.WriteLine(message); }
-
-        public static void LogError(object message) { Console.WriteLine(message); }
+        internal static void LogError(object message) { Console.WriteLine(message); }
 
         // Exceptions thrown by scripts are printed and the engine goes on, as in Unity.
         internal static void LogException(Exception e) { Console.WriteLine(e); }

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal int sceneHandle;
         Transform _transform;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             _name = name;

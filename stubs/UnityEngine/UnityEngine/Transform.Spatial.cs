@@ -59,11 +59,7 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value, Vector3.up); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-        }
+        public Vector3 right { get { return rotation * Vector3.right; } }
 
         public Vector3 up
         {
