@@ -10,7 +10,19 @@ namespace UnityEngine
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
         // The first segment runs at once; nothing starts on an inactive object.
-        public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            if (destroyed || !gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var c = new Coroutine(this, routine);
+            coroutines.Add(c);
+            Host.coroutines.Add(c);
+            c.Step();
+            return c;
+        }
 
         // Starts a parameterless iterator method of this script (private or public) by its name.
         public Coroutine StartCoroutine(string methodName)
@@ -19,24 +31,10 @@ namespace UnityEngine
             {
                 MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
                 if (m != null && typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-                    return Begin((IEnumerator)m.Invoke(this, null), methodName);
+                    return StartCoroutine((IEnumerator)m.Invoke(this, null));
             }
             Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
             return null;
-        }
-
-        Coroutine Begin(IEnumerator routine, string methodName)
-        {
-            if (destroyed || !gameObject.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
-                return null;
-            }
-            var c = new Coroutine(this, routine, methodName);
-            coroutines.Add(c);
-            Host.coroutines.Add(c);
-            c.Step();
-            return c;
         }
 
         public void StopCoroutine(Coroutine routine)
@@ -48,11 +46,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine c in coroutines.ToArray()) if (c.routine == routine) c.Finish();
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (Coroutine c in coroutines.ToArray()) if (c.methodName == methodName) c.Finish();
         }
 
         public void StopAllCoroutines()
