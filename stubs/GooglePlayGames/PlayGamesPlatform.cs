@@ -65,8 +65,6 @@ namespace GooglePlayGames
         }
 
         public void Authenticate(Action<bool> callback) { mClient.Authenticate(callback); }
-
-        public bool authenticated { get { return mClient.IsAuthenticated(); } }
     }
 
     // A loaded achievement: a copy of the service's state; a local change is sent by ReportProgress.

@@ -9,7 +9,6 @@ namespace GooglePlayGames.BasicApi
     public interface IPlayGamesClient
     {
         internal void Authenticate(Action<bool> callback);
-        internal bool IsAuthenticated();
         internal void LoadAchievements(Action<IAchievement[]> callback);
         internal void ReportProgress(string id, double percent, Action<bool> callback);
         internal void IncrementAchievement(string id, int steps, Action<bool> callback);
@@ -31,7 +30,6 @@ namespace GooglePlayGames.BasicApi
         }
 
         void IPlayGamesClient.Authenticate(Action<bool> callback) { LogUsage(); callback(false); }
-        bool IPlayGamesClient.IsAuthenticated() { LogUsage(); return false; }
         void IPlayGamesClient.LoadAchievements(Action<IAchievement[]> callback) { LogUsage(); callback(new IAchievement[0]); }
         void IPlayGamesClient.ReportProgress(string id, double percent, Action<bool> callback) { LogUsage(); callback(false); }
         void IPlayGamesClient.IncrementAchievement(string id, int steps, Action<bool> callback) { LogUsage(); callback(false); }

@@ -99,11 +99,6 @@ namespace GooglePlayGames.Native
             callback(true);
         }
 
-        bool IPlayGamesClient.IsAuthenticated()
-        {
-            return authenticated;
-        }
-
         void IPlayGamesClient.LoadAchievements(Action<IAchievement[]> callback)
         {
             if (!authenticated)

@@ -1,4 +1,4 @@
-// Stand-in for the Play Games plug-in's Logger: debug, warning and error lines printed through the engine's log.
+// Stand-in for the Play Games plug-in's Logger: debug and error lines printed through the engine's log.
 namespace GooglePlayGames.OurUtils
 {
     public static class Logger
@@ -6,11 +6,6 @@ namespace GooglePlayGames.OurUtils
         public static void d(string msg)
         {
             UnityEngine.Debug.Log(" [Play Games Plugin] DEBUG: " + msg);
-        }
-
-        internal static void w(string msg)
-        {
-            UnityEngine.Debug.Log(" [Play Games Plugin] WARNING: " + msg);
         }
 
         internal static void e(string msg)
