@@ -38,7 +38,7 @@ namespace UnityEngine.Purchasing
         // A product id is added once; adding it again changes nothing.
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            if (!products.Exists(p => p.id == id)) products.Add(new ProductDefinition(id, type));
+            if (!products.Exists(p => p.id == id)) products.Add(new ProductDefinition(id));
             return this;
         }
     }

@@ -7,16 +7,14 @@ namespace UnityEngine.Purchasing
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
         // No store-specific ids are configured, so the store knows each product by its own id.
         public string storeSpecificId { get { return id; } }
-        internal ProductType type { get; }
     }
 
     public class Product

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource, AudioClip and AudioListener: volumes and playing state, no sound.
+// Stand-in for UnityEngine.AudioSource, AudioClip and AudioListener: clip and volumes, no sound.
 namespace UnityEngine
 {
     public class AudioClip : Object { }
@@ -10,17 +10,15 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        internal bool playing;
-        internal AudioClip lastOneShot;
-
         public AudioClip clip { get; set; }
 
         public float volume { get; set; } = 1f;
 
-        public void Play() { playing = clip != null; }
+        // Nothing is heard, and nothing asks what is playing.
+        public void Play() { }
 
-        public void Stop() { playing = false; }
+        public void Stop() { }
 
-        public void PlayOneShot(AudioClip clip, float volumeScale) { lastOneShot = clip; }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
 }
