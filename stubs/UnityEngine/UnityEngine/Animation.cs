@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public class AnimationClip : Object
     {
-        public float length { get; internal set; } = 1f;
+        public float length { get; } = 1f;
 
         // Poses the object at time t: nothing to pose here.
         public void SampleAnimation(GameObject go, float time) { }
@@ -16,13 +16,12 @@ namespace UnityEngine
         float startTime;
         bool playing;
 
-        // The default clip (a blank one-second clip unless the host sets another).
-        public AnimationClip clip { get; internal set; } = new AnimationClip();
+        // The default clip: a blank one-second clip.
+        public AnimationClip clip { get; } = new AnimationClip();
 
         // Plays the default clip once, for its length in game time.
         public bool Play()
         {
-            if (clip == null) return false;
             startTime = Time.time;
             playing = true;
             return true;
@@ -30,7 +29,7 @@ namespace UnityEngine
 
         public void Stop() { playing = false; }
 
-        public bool isPlaying { get { return playing && clip != null && Time.time - startTime < clip.length; } }
+        public bool isPlaying { get { return playing && Time.time - startTime < clip.length; } }
     }
 
     public class Animator : Behaviour
