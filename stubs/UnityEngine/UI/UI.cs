@@ -40,14 +40,13 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        internal float minValue = 0f, maxValue = 1f;
         float current;
 
-        // Kept within [minValue, maxValue].
+        // Kept within [0, 1], the slider's default range (the scenes set no other).
         public float value
         {
             get { return current; }
-            set { current = Mathf.Clamp(value, minValue, maxValue); }
+            set { current = Mathf.Clamp01(value); }
         }
     }
 
