@@ -239,9 +239,10 @@ namespace UnityEngine
             else if (hold == 0 && g.sceneHandle != 0) AwakeTree(g);
         }
 
+        // Once, on an active object of a loaded scene; held back while a scene is built.
         internal static void Awake(Behaviour b)
         {
-            if (hold == 0 && b.gameObject.sceneHandle != 0 && b.gameObject.activeInHierarchy && !b.awoken)
+            if (hold == 0 && !b.destroyed && b.gameObject.sceneHandle != 0 && b.gameObject.activeInHierarchy && !b.awoken)
             {
                 b.awoken = true;
                 Send(b, "Awake");
@@ -257,12 +258,7 @@ namespace UnityEngine
 
         static void AwakeObject(GameObject g)
         {
-            foreach (Component c in g.components.ToArray())
-                if (c is Behaviour b && !b.destroyed && g.activeInHierarchy && !b.awoken)
-                {
-                    b.awoken = true;
-                    Send(b, "Awake");
-                }
+            foreach (Component c in g.components.ToArray()) if (c is Behaviour b) Awake(b);
         }
 
         // Sends a message to every enabled behaviour on an active object (OnApplicationQuit).
