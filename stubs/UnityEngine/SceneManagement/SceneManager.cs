@@ -27,7 +27,7 @@ namespace UnityEngine.SceneManagement
         // Raised after the new scene is built and its Awake ran.
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        // Requested during a frame, the load happens at the end of that frame.
+        // The load happens at the end of the frame (for a host call, of the next frame).
         public static void LoadScene(string sceneName) { Host.RequestLoad(sceneName); }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)

@@ -18,7 +18,6 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), KeyValuePair<MethodInfo, int>> methods = new Dictionary<(Type, string), KeyValuePair<MethodInfo, int>>();
         static string pendingLoad;
         static int nextHandle = 1, buildingHandle, hold;
-        static bool busy;
         static double fixedAccum;
 
         public static bool quitRequested { get; internal set; }
@@ -33,25 +32,15 @@ namespace UnityEngine
         public static void Start(string sceneName)
         {
             if (!scenes.ContainsKey(sceneName)) throw new ArgumentException("Scene '" + sceneName + "' is not registered");
-            busy = true;
-            try
-            {
-                Load(sceneName);
-                FlushDestroys();
-            }
-            finally { busy = false; }
+            Load(sceneName);
+            FlushDestroys();
         }
 
         // Runs `seconds` of frames of 1/30 s; stops early once Application.Quit ran.
         public static void Run(float seconds)
         {
             int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-3);
-            busy = true;
-            try
-            {
-                for (int i = 0; i < frames && !quitRequested; i++) Frame();
-            }
-            finally { busy = false; }
+            for (int i = 0; i < frames && !quitRequested; i++) Frame();
         }
 
         public static void SetAxis(string axisName, float value) { Input.axes[axisName] = value; }
@@ -62,11 +51,10 @@ namespace UnityEngine
         // Destroys every object (OnDestroy sent) and forgets scenes, handlers, loads, coroutines, input and time.
         public static void Reset()
         {
-            busy = false;
-            pendingDestroy.Clear();
-            pendingLoad = null;
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && (object)g.transform.parent == null) DestroyNow(g);
+            pendingDestroy.Clear();
+            pendingLoad = null;
             objects.Clear();
             coroutines.Clear();
             scenes.Clear();
@@ -136,14 +124,14 @@ namespace UnityEngine
             return !b.destroyed && b.enabled && b.gameObject.sceneHandle != 0 && b.gameObject.activeInHierarchy;
         }
 
-        // Old scene out (except DontDestroyOnLoad), new one built with Awake held back, then Awake, then sceneLoaded.
+        // At the end of the frame, as in Unity; a host call (a click) is part of the next frame.
         internal static void RequestLoad(string name)
         {
             if (!scenes.ContainsKey(name)) Debug.LogError("Scene '" + name + "' couldn't be loaded: it is not registered");
-            else if (busy) pendingLoad = name;
-            else Load(name);
+            else pendingLoad = name;
         }
 
+        // Old scene out (except DontDestroyOnLoad), new one built with Awake held back, then Awake, then sceneLoaded.
         static void Load(string name)
         {
             pendingLoad = null;
@@ -166,9 +154,7 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj)
         {
-            if ((object)obj == null || obj.destroyed) return;
-            if (!busy) DestroyNow(obj);
-            else if (!pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
+            if ((object)obj != null && !obj.destroyed && !pendingDestroy.Contains(obj)) pendingDestroy.Add(obj);
         }
 
         static void FlushDestroys()
@@ -212,7 +198,6 @@ namespace UnityEngine
             }
             Transform p = g.transform._parent;
             if ((object)p != null) p.children.Remove(g.transform);
-            if (!busy) objects.RemoveAll(o => o.destroyed);
         }
 
         static void Subtree(GameObject g, List<GameObject> list)

@@ -30,7 +30,7 @@ namespace UnityEngine
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        // Deferred to the end of the frame while the engine runs; at once outside it.
+        // Deferred to the end of the frame; a host call (a click) is part of the next frame.
         public static void Destroy(Object obj) { Host.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
