@@ -70,14 +70,17 @@ namespace GooglePlayGames.Native
             return state.TryGetValue("achievement " + d.id, out steps) ? steps : 0;
         }
 
+        // False (logged) when no player is signed in.
+        private bool SignedIn(string call)
+        {
+            if (!authenticated) Logger.e(call + ": no player is signed in");
+            return authenticated;
+        }
+
         // The signed-in player's achievement with this id, or null (logged) when there is none.
         private Definition Known(string id, string call)
         {
-            if (!authenticated)
-            {
-                Logger.e(call + ": no player is signed in");
-                return null;
-            }
+            if (!SignedIn(call)) return null;
             Definition d = definitions.Find(a => a.id == id);
             if (d == null) Logger.e(call + ": unknown achievement " + id);
             return d;
@@ -101,9 +104,8 @@ namespace GooglePlayGames.Native
 
         void IPlayGamesClient.LoadAchievements(Action<IAchievement[]> callback)
         {
-            if (!authenticated)
+            if (!SignedIn("LoadAchievements"))
             {
-                Logger.e("LoadAchievements: no player is signed in");
                 callback(new IAchievement[0]);
                 return;
             }
@@ -134,9 +136,8 @@ namespace GooglePlayGames.Native
         // A leaderboard keeps the player's best score.
         void IPlayGamesClient.SubmitScore(string board, long score, Action<bool> callback)
         {
-            if (!authenticated)
+            if (!SignedIn("ReportScore"))
             {
-                Logger.e("ReportScore: no player is signed in");
                 callback(false);
                 return;
             }
@@ -149,11 +150,7 @@ namespace GooglePlayGames.Native
 
         void IPlayGamesClient.ShowAchievementsUI()
         {
-            if (!authenticated)
-            {
-                Logger.e("ShowAchievementsUI: no player is signed in");
-                return;
-            }
+            if (!SignedIn("ShowAchievementsUI")) return;
             var state = Load();
             UnityEngine.Debug.Log("Achievements:");
             foreach (Definition d in definitions)
@@ -167,11 +164,7 @@ namespace GooglePlayGames.Native
 
         void IPlayGamesClient.ShowLeaderboardUI()
         {
-            if (!authenticated)
-            {
-                Logger.e("ShowLeaderboardUI: no player is signed in");
-                return;
-            }
+            if (!SignedIn("ShowLeaderboardUI")) return;
             var scores = Load().Where(p => p.Key.StartsWith("score ")).ToList();
             UnityEngine.Debug.Log(scores.Count == 0 ? "Leaderboards: no scores" : "Leaderboards:");
             foreach (var p in scores) UnityEngine.Debug.Log("  " + p.Key.Substring(6) + ": " + p.Value);
