@@ -60,7 +60,6 @@ namespace GooglePlayGames.Native
 
         private static void Save(Dictionary<string, long> state)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(StorePath)));
             File.WriteAllLines(StorePath, state.Select(p => p.Key + " " + p.Value.ToString(CultureInfo.InvariantCulture)));
         }
 
