@@ -12,9 +12,9 @@ namespace UnityEngine
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
         // The clone gets the original's world placement, no parent, and its Awake once it is complete.
-        internal static GameObject Clone(GameObject original, Dictionary<Object, Object> map)
+        internal static GameObject Clone(GameObject original)
         {
-            map = map ?? new Dictionary<Object, Object>();
+            var map = new Dictionary<Object, Object>();
             GameObject clone = CloneTree(original, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);

@@ -41,18 +41,10 @@ namespace UnityEngine
             if (g.sceneHandle != 0) g.SetScene(-1);
         }
 
+        // A copy of a GameObject (a prefab or a scene object), the only kind the scripts instantiate.
         public static T Instantiate<T>(T original) where T : Object
         {
-            if (original is GameObject g) return (T)(Object)Cloner.Clone(g, null);
-            if (original is Component c)
-            {
-                var map = new System.Collections.Generic.Dictionary<Object, Object>();
-                Cloner.Clone(c.gameObject, map);
-                return (T)map[c];
-            }
-            var copy = (Object)original.MemberwiseClone();
-            copy.id = ++nextId;
-            return (T)copy;
+            return (T)(Object)Cloner.Clone((GameObject)(Object)original);
         }
     }
 }
