@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        internal float fieldOfView = 60f;   // vertical, degrees
+        internal const float fieldOfView = 60f;   // vertical, degrees
 
         // The first enabled camera on an active object tagged "MainCamera".
         public static Camera main

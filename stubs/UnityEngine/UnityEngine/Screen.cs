@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public static class Screen
     {
-        internal static int width = 1920, height = 1080;
+        internal const int width = 1920, height = 1080;
 
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 
