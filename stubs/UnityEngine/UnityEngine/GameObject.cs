@@ -15,7 +15,7 @@ namespace UnityEngine
         public GameObject(string name)
         {
             _name = name;
-            sceneHandle = Host.NewObjectScene;
+            sceneHandle = Host.activeScene.handle;
             _transform = (Transform)Attach(typeof(Transform));
             Host.objects.Add(this);
         }

@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), KeyValuePair<MethodInfo, int>> methods = new Dictionary<(Type, string), KeyValuePair<MethodInfo, int>>();
         static string pendingLoad;
-        static int nextHandle = 1, buildingHandle, hold;
+        static int nextHandle = 1, hold;
         static double fixedAccum;
 
         public static bool quitRequested { get; internal set; }
@@ -60,7 +60,7 @@ namespace UnityEngine
             scenes.Clear();
             SceneManager.Clear();
             activeScene = default(Scene);
-            buildingHandle = hold = frame = 0;
+            hold = frame = 0;
             fixedAccum = 0;
             quitRequested = false;
             Input.Clear();
@@ -78,8 +78,6 @@ namespace UnityEngine
                 for (int i = 0; i < g.components.Count; i++) if (g.components[i] is T t) yield return t;
             }
         }
-
-        internal static int NewObjectScene { get { return buildingHandle != 0 ? buildingHandle : activeScene.handle; } }
 
         static void Frame()
         {
@@ -143,10 +141,9 @@ namespace UnityEngine
             objects.RemoveAll(g => g.destroyed);
             activeScene = new Scene(name, s.Key, nextHandle++);
             int first = objects.Count;
-            buildingHandle = activeScene.handle;
             hold++;
             try { s.Value(); }
-            finally { hold--; buildingHandle = 0; }
+            finally { hold--; }
             foreach (GameObject g in objects.GetRange(first, objects.Count - first))
                 if (!g.destroyed && g.sceneHandle != 0 && g.activeInHierarchy) AwakeObject(g);
             SceneManager.Raise(activeScene);
