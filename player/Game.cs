@@ -170,6 +170,7 @@ namespace Player
                 Vector3 p = squirrel.transform.position;
                 text.Append(string.Format(CultureInfo.InvariantCulture, "squirrel at ({0:0.0}, {1:0.0}, {2:0.0}) health {3}/{4}\n",
                     p.x, p.y, p.z, Managers.playerManager.curHealth, Managers.playerManager.maxHealth));
+                text.Append("camera " + Camera.main.name + "\n");
                 // The food heap's billboard over the houses, shown while a heap holds food.
                 Text heap = Managers.playerManager.foodHeapText;
                 if (heap != null && heap.gameObject.activeInHierarchy && heap.text != "") text.Append("food heap " + heap.text + "\n");
