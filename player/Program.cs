@@ -5,7 +5,7 @@ using UnityEngine;
 namespace Player
 {
     // The start: boots the game, then reads commands, one a line, from the file named as the first
-    // argument or from standard input. End of input quits.
+    // argument or from standard input; a # starts a comment. End of input quits.
     public static class Program
     {
         public static int Main(string[] args)
@@ -16,7 +16,8 @@ namespace Player
             string line;
             while (!Host.quitRequested && (line = input.ReadLine()) != null)
             {
-                line = line.Trim();
+                int comment = line.IndexOf(" #");
+                line = (comment < 0 ? line : line.Substring(0, comment)).Trim();
                 if (line.Length == 0 || line.StartsWith("#")) continue;
                 if (echo) Console.WriteLine("> " + line);
                 Console.Write(Game.Do(line));
