@@ -40,9 +40,9 @@ namespace Tests
         {
             for (int offers = 0; offers < 60; offers++)
             {
-                string screen = Poll("questHelpButton: button\n");
+                string screen = Play.Poll("questHelpButton: button\n");
                 if (screen.Contains("questName: " + name + "\n")) return screen;
-                Poll("questCancelButton: button\n");
+                Play.Poll("questCancelButton: button\n");
                 Play.Do("click WindowGame.QuestCancelButton");
             }
             throw new Exception(name + " was not offered");
@@ -52,20 +52,12 @@ namespace Tests
         // one the spawner offers next, through the spawner's own restore of a saved quest.
         static void InPlaceOfTheOffer(int index)
         {
-            Poll("questHelpButton: button\n");
+            Play.Poll("questHelpButton: button\n");
             Managers.questManager.questSpawner.curQuest.Cancel();
             Managers.questManager.questSpawner.LoadQuest(index, 0, 1);
         }
 
         // Waits in half seconds (at most 15 s) until the screen shows `text`.
-        static string Poll(string text)
-        {
-            string screen = "";
-            for (int i = 0; i < 30 && !screen.Contains(text); i++) screen = Play.Do("wait 0.5", "screen");
-            Assert.Contains(text, screen);
-            return screen;
-        }
-
         [Fact]
         public void EachCreatureWalksBetweenItsWaypoints()
         {
@@ -185,7 +177,7 @@ namespace Tests
             Play.ToSummer();
             Assert.DoesNotContain("questName", Play.Do("screen"));
             // The spawner waits 3 s, then rolls the list each frame until a quest on offer comes up.
-            string offered = Poll("questHelpButton: button\n");
+            string offered = Play.Poll("questHelpButton: button\n");
             Assert.Contains("questName: Find Home\n", offered);
             Assert.Contains("questProgress: 0/1", offered);
             Assert.Contains("questHelpButton: button\n", offered);
@@ -205,7 +197,7 @@ namespace Tests
             Assert.Contains("questReward: +60", done);
             Assert.Contains("questHelpButton: button (off)", done);
             Assert.Equal(exp + 60, Managers.playerManager.totalExp);
-            string next = Poll("questHelpButton: button\n");
+            string next = Play.Poll("questHelpButton: button\n");
             Assert.DoesNotContain("questName: Find Home", next);
             Assert.Matches(@"questName: .+\n  questProgress: \d+/\d+", next);
             Assert.Contains("questHelpButton: button\n", next);
@@ -215,7 +207,7 @@ namespace Tests
         public void QuestCancelComesOnAfterFiveSecondsAndDropsTheQuest()
         {
             Play.ToSummer();
-            Assert.Contains("questCancelButton: button (off)", Poll("questHelpButton: button\n"));
+            Assert.Contains("questCancelButton: button (off)", Play.Poll("questHelpButton: button\n"));
             Assert.Contains("questCancelButton: button (off)", Play.Do("wait 4", "screen"));
             Assert.Contains("questCancelButton: button\n", Play.Do("wait 1.5", "screen"));
 
@@ -227,7 +219,7 @@ namespace Tests
             Assert.Null(Managers.questManager.questSpawner.curQuest);
             // Without a house, Find Home is the only quest on offer.
             Assert.Contains("questHelpButton: button (off)", Play.Do("wait 2.5", "screen"));
-            Assert.Contains("questProgress: 0/1", Poll("questHelpButton: button\n"));
+            Assert.Contains("questProgress: 0/1", Play.Poll("questHelpButton: button\n"));
         }
 
         [Fact]

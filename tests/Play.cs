@@ -42,6 +42,15 @@ namespace Tests
             Do("wait 2");
         }
 
+        // Runs the game half a second at a time until the screen shows `text` (15 s at most).
+        public static string Poll(string text)
+        {
+            string screen = "";
+            for (int i = 0; i < 30 && !screen.Contains(text); i++) screen = Do("wait 0.5", "screen");
+            Assert.Contains(text, screen);
+            return screen;
+        }
+
         // From the menu into the summer scene, past the loading window.
         public static void ToSummer(bool keepData = false)
         {

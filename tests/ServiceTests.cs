@@ -12,7 +12,8 @@ namespace Tests
         {
             Play.ToSummer();
             // Meanwhile the Find Home quest is offered; entering a house completes it.
-            string before = Play.Do("wait 3", "click WindowGame.MenuButton", "click WindowMenu.AchievementsButton", "click WindowMenu.BackClose");
+            Play.Poll("questName: Find Home");
+            string before = Play.Do("click WindowGame.MenuButton", "click WindowMenu.AchievementsButton", "click WindowMenu.BackClose");
             Assert.Contains("home_sweet_home (CgkImMuKmtgNEAIQBg): 0%", before);
 
             Play.EnterHouse();

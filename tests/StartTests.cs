@@ -30,8 +30,7 @@ namespace Tests
 
             // The quest is drawn at random frame by frame once 3 s have passed: it comes within seconds.
             Play.Do("click WindowLoading.BackClose", "wait 3");
-            string game = Play.Do("screen");
-            for (int i = 0; i < 20 && !game.Contains("questName:"); i++) game = Play.Do("wait 1", "screen");
+            string game = Play.Poll("questName:");
             Assert.DoesNotContain("(paused)", game);
             Assert.Contains("[WindowGame]", game);
             Assert.Contains("healthBar", game);
