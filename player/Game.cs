@@ -48,10 +48,10 @@ namespace Player
         static void Run(string[] words)
         {
             string verb = words.Length > 0 ? words[0] : "";
-            int needed = verb == "click" || verb == "key" || verb == "wait" ? 2 : verb == "axis" || verb == "slide" ? 3 : 1;
+            int needed = verb == "click" || verb == "key" || verb == "wait" || verb == "pause" ? 2 : verb == "axis" || verb == "slide" ? 3 : 1;
             if (words.Length < needed)
             {
-                Console.WriteLine("error: usage: click Type.Method [arg] | slide SliderName v | axis Horizontal|Vertical v | key KeyCode | wait s | screen | quit");
+                Console.WriteLine("error: usage: click Type.Method [arg] | slide SliderName v | axis Horizontal|Vertical v | key KeyCode | pause true|false | wait s | screen | quit");
                 return;
             }
             switch (verb)
@@ -68,6 +68,7 @@ namespace Player
                     }
                     Host.PressKey(key);
                     break;
+                case "pause": Host.Pause(bool.Parse(words[1])); break;
                 case "wait": Host.Run(Number(words[1])); return;
                 case "screen": Console.Write(Screen()); return;
                 case "quit": Application.Quit(); return;

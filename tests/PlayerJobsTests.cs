@@ -73,6 +73,7 @@ namespace Tests
             Play.Do("click WindowGame.PickButton");
             Assert.True(Pm.playerScript.picked);
             Assert.Equal(ItemScript.ItemResource.CORN, Pm.playerScript.pickedItem.itemId);
+            Assert.Contains("pickButton: button\n", Play.Do("screen")); // carrying, it puts the acorn down
         }
 
         [Fact]
@@ -161,6 +162,7 @@ namespace Tests
 
             ToHouseDoor();
             Enter();
+            Assert.Contains("pickButton: button\n", Play.Do("screen"));
             // The quest after Find Home is drawn at random: cancel others with the game's own
             // button until Collect food comes, to see the drop counted.
             for (int i = 0; i < 400 && Game.questName.text != "Collect food"; i++)
@@ -180,11 +182,20 @@ namespace Tests
         }
 
         [Fact]
-        public void EatsGroundFoodAndIsPoisonedByAToadstool()
+        public void EatsCarriedAndGroundFoodAndIsPoisonedByAToadstool()
         {
             Play.ToSummer();
+            // The carried acorn is eaten: hunger and XP rise.
+            PickAcorn();
+            int hungry = Pm.curHungry, exp = Pm.curExp;
+            Play.Do("click WindowGame.EatButton");
+            Assert.False(Pm.playerScript.picked);
+            Assert.Equal(hungry + Pm.playerScript.pickedItem.quality, Pm.curHungry);
+            Assert.Equal(exp + Pm.expForEat, Pm.curExp);
+            Play.Do("wait 2.2");
+
             GoTo(0, 11.6f);
-            int hungry = Pm.curHungry;
+            hungry = Pm.curHungry;
             Play.Do("click WindowGame.EatButton");
             Assert.Equal(90, Pm.curHealth);
             Assert.Equal(hungry - 10, Pm.curHungry);

@@ -201,16 +201,24 @@ namespace Tests
             Assert.Contains("gold_rush (CgkImMuKmtgNEAIQAg): completed", menu);
         }
 
+        // From the summer start: the acorn at (0, 0, 3) into house A's heap.
+        static void AcornIntoHouseA()
+        {
+            Play.Do("wait 1.5");
+            Walk(2.5f);
+            Play.Do("click WindowGame.PickButton", "wait 0.5");
+            Turn(104);
+            Walk(8.6f);
+            Play.Do("click WindowGame.SpecialButton", "wait 0.5", "click WindowGame.PickButton");
+        }
+
         [Fact]
         public void QuitSavesAndANewStartContinuesTheSameGame()
         {
             Play.ToSummer();
-            Play.Do("click WindowGame.SeasonProgressButton 10", "wait 1.5");
-            Walk(2.5f);
-            Play.Do("click WindowGame.PickButton", "wait 0.5"); // the acorn at (0, 0, 3)
-            Turn(104);
-            Walk(8.6f);
-            Play.Do("click WindowGame.SpecialButton", "wait 0.5", "click WindowGame.PickButton", "wait 4");
+            Play.Do("click WindowGame.SeasonProgressButton 10");
+            AcornIntoHouseA();
+            Play.Do("wait 4");
             Play.Do("click WindowGame.MenuButton", "click WindowMenu.SettingsButton", "click WindowSettings.ChangeLanguageButton 1",
                 "click WindowSettings.BackClose", "click WindowMenu.BackClose");
             PlayerManager player = Managers.playerManager;
@@ -229,6 +237,17 @@ namespace Tests
             Assert.Equal(exp, Managers.playerManager.curExp);
             Assert.True(Managers.playerManager.houses[0].playerVisited);
             Assert.Equal(7, Managers.windowManager.windowStore.curSkinSelected);
+        }
+
+        // On a phone the app in the background may be killed without a quit: its pause saves.
+        [Fact]
+        public void PauseSavesAndANewStartWithoutQuitContinues()
+        {
+            Play.ToSummer();
+            AcornIntoHouseA();
+            Play.Do("pause true");
+            Play.ToMenu(keepData: true);
+            Assert.Contains("cornAmountText:  x 10", Play.Do("screen"));
         }
 
         [Fact]

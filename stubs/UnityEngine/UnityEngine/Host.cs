@@ -48,6 +48,9 @@ namespace UnityEngine
         // Down for the next frame only; Space is also the button "Jump".
         public static void PressKey(KeyCode key) { Input.pending.Add(key); }
 
+        // The app going to the background (true) or coming back (false): OnApplicationPause to the scripts.
+        public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
+
         // Destroys every object (OnDestroy sent) and forgets scenes, handlers, loads, coroutines, input and time.
         public static void Reset()
         {
@@ -243,10 +246,10 @@ namespace UnityEngine
             foreach (Component c in g.components.ToArray()) if (c is Behaviour b) Awake(b);
         }
 
-        // Sends a message to every enabled behaviour on an active object (OnApplicationQuit).
-        internal static void Broadcast(string message)
+        // Sends a message to every enabled behaviour on an active object (OnApplicationQuit, OnApplicationPause).
+        internal static void Broadcast(string message, params object[] args)
         {
-            foreach (Behaviour b in Live()) if (Alive(b)) Send(b, message);
+            foreach (Behaviour b in Live()) if (Alive(b)) Send(b, message, args);
         }
 
         // Calls the message method by name (private or public, here or in a base class), if the script has one.

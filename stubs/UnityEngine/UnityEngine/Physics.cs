@@ -108,8 +108,14 @@ namespace UnityEngine
             List<(Collider, Collider)> before = touching;
             touching = now;
             var was = new HashSet<(Collider, Collider)>(before);
-            foreach ((Collider, Collider) p in before) if (!seen.Contains(p)) Tell(p, "OnTriggerExit");
+            // As in Unity, a pair whose collider was disabled, deactivated or destroyed gets no exit.
+            foreach ((Collider, Collider) p in before) if (!seen.Contains(p) && Live(p.Item1) && Live(p.Item2)) Tell(p, "OnTriggerExit");
             foreach ((Collider, Collider) p in now) Tell(p, was.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+        }
+
+        static bool Live(Collider c)
+        {
+            return c.enabled && !c.destroyed && !c.gameObject.destroyed && c.gameObject.activeInHierarchy;
         }
 
         static void Tell((Collider, Collider) pair, string message)
