@@ -1134,10 +1134,9 @@ public class PlayerManager : MonoBehaviour
         }
         while (curExp >= maxExp)
         {
-            achieveScript.EventAction(AchievementsEvent.LEVEL_UP, null, null);
-
             curExp = curExp - maxExp;
             LvlUpStats();
+            achieveScript.EventAction(AchievementsEvent.LEVEL_UP, null, null);
         }
 
         if (lvlUp)

@@ -441,6 +441,10 @@ namespace Tests
             Play.Do("click WindowGame.ExpButton");
             Assert.Equal(2, Pm.level);
             Assert.Equal(100, Pm.curExp);
+            // Three more reach level 5, which completes the newbie award.
+            Play.Do("click WindowGame.ExpButton", "click WindowGame.ExpButton", "click WindowGame.ExpButton");
+            Assert.Equal(5, Pm.level);
+            Assert.Contains("newbie (CgkImMuKmtgNEAIQCA): completed", Play.Do("click WindowGame.MenuButton", "click WindowMenu.AchievementsButton"));
         }
     }
 }
