@@ -192,10 +192,12 @@ namespace Tests
             Assert.Contains("[WindowGame]", back);
 
             long exp = Managers.playerManager.totalExp;
+            Play.Poll("questCancelButton: button\n");
             Play.EnterHouse();
             string done = Play.Do("screen");
             Assert.Contains("questReward: +60", done);
             Assert.Contains("questHelpButton: button (off)", done);
+            Assert.Contains("questCancelButton: button (off)", done);
             Assert.Equal(exp + 60, Managers.playerManager.totalExp);
             string next = Play.Poll("questHelpButton: button\n");
             Assert.DoesNotContain("questName: Find Home", next);
