@@ -179,13 +179,14 @@ public class WindowSettings: MonoBehaviour, IWindow
     }
 
     /// <summary>
-    /// Reapplies saved language, graphics and volume; view distance and UI scale are not part of
-    /// this step.
+    /// Reapplies saved language, graphics, view distance and volume; UI scale is not part of this
+    /// step.
     /// </summary>
     public void LoadSettings()
     {
         ChangeLanguage();
         ChangeGraphic();
+        ChangeViewDistance();
         ChangeSoundStatus();
     }
 

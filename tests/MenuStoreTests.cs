@@ -119,7 +119,7 @@ namespace Tests
             Assert.Contains("graphicLow: button (chosen)", settings);
             Assert.Contains("uiScaleSlider: slider 1.00", settings);
             Assert.Contains("soundSlider: slider 0.25", settings);
-            Assert.Equal(0.8f, Managers.windowManager.windowSettings.curVeiwDistance);
+            Assert.Contains("viewDistanceSlider: slider 0.80", settings);
             Assert.Equal(LanguageScript.windowTexts[1, 17], Managers.windowManager.windowsText[17].text);
             Assert.Contains("languageEnglish: button (chosen)", Play.Do("click WindowSettings.ChangeLanguageButton 0", "screen"));
             Assert.Equal(LanguageScript.windowTexts[0, 17], Managers.windowManager.windowsText[17].text);
