@@ -87,8 +87,8 @@ public class ChildManager : MonoBehaviour
         Managers.windowManager.windowGame.childIconBillboard = iconObj;
         Managers.windowManager.windowGame.childIconImage = iconObj != null ? iconObj.GetComponentInChildren<Image>() : null;
 
-        // The outside bar shows the loaded progress of the stage.
-        if (childStage < neededStageProgressValue.Length)
+        // The outside bar shows the loaded progress of stage 2, the only stage it is for.
+        if (childStage == 2)
             Managers.windowManager.windowGame.childBarOutside.SetValueInstant(curStageProgressValue / neededStageProgressValue[childStage]);
 
         // The new child starts not called. Its own DISABLED entry is run so it starts hidden; a

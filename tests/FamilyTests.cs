@@ -80,9 +80,11 @@ namespace Tests
             Assert.Equal(fed / 100f, Managers.windowManager.windowGame.childBarInside.mainFillImage.fillAmount, 3);
             Assert.Equal(ChildScript.ChildState.NEST_SITTING, Child.state);
 
-            // Out of the house, the game's child progress button brings stage 2; the call button summons it.
-            Do(Turn("-1", "0.25"), Go("0.3"), Turn("1", "0.25"), Go("1", "-1"), "click WindowGame.SpecialButton", "wait 1",
-                "click WindowGame.ChildProgressButton 100", "wait 1");
+            // A new start at stage 1 (the child is thirsty 10 s after the load); out of the house, the
+            // game's child progress button brings stage 2; the call button summons it.
+            Do("click WindowGame.ChildProgressButton 60", "quit");
+            Play.ToSummer(keepData: true);
+            Do("click WindowGame.SpecialButton", "wait 5", "click WindowGame.ChildProgressButton 100", "wait 1");
             Assert.Equal(2, Child.childStage);
             Assert.Equal(0.7f, Child.curScale);
             Assert.Contains("childCallButton: button", Do("screen"));
