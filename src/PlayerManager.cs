@@ -231,12 +231,12 @@ public class PlayerManager : MonoBehaviour
         if (windowGame.gameObject.activeSelf)
         {
             if (Input.GetKeyDown(jumpButtonKey)) windowGame.JumpButton();
-            if (Input.GetKeyDown(specialButtonKey)) windowGame.SpecialButton();
-            if (Input.GetKeyDown(eatButtonKey)) windowGame.EatButton();
-            if (Input.GetKeyDown(pickButtonKey)) windowGame.PickButton();
+            if (Input.GetKeyDown(specialButtonKey) && Managers.windowManager.specialButton.activeSelf) windowGame.SpecialButton();
+            if (Input.GetKeyDown(eatButtonKey) && Managers.windowManager.eatButton.interactable) windowGame.EatButton();
+            if (Input.GetKeyDown(pickButtonKey) && Managers.windowManager.pickButton.interactable) windowGame.PickButton();
             if (Input.GetKeyDown(menuButtonKey)) windowGame.MenuButton();
             if (Input.GetKeyDown(attackButtonKey)) windowGame.AttackButton();
-            if (Input.GetKeyDown(questHelpButtonKey)) windowGame.QuestHelpOpen();
+            if (Input.GetKeyDown(questHelpButtonKey) && windowGame.questHelpOpen.interactable) windowGame.QuestHelpOpen();
         }
     }
 

@@ -61,6 +61,10 @@ namespace Tests
             Play.ToSummer();
             Transform squirrel = GameObject.Find("Squirrel").transform;
             PlayerScript player = Managers.playerManager.playerScript;
+            // No quest on offer, no special button: H and E do nothing.
+            string none = Play.Do("key H", "key E", "screen");
+            Assert.DoesNotContain("Exception", none);
+            Assert.DoesNotContain("(paused)", none);
 
             string menu = Play.Do("key Escape", "key Space", "wait 0.1", "screen");
             Assert.Contains("[WindowMenu]", menu);
