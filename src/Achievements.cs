@@ -189,7 +189,13 @@ public class Achievements : MonoBehaviour {
 		if (e == AchievementsEvent.FLY_END && flyTimeStarted)
 		{
 			flyTimeStarted = false;
-
+			// The flight is judged at landing: a take-off before the timer's next tick stops it.
+			StopAllCoroutines();
+			if (secondsFly >= achievement_glider_timeToAchieve && Managers.playerManager.gpScript.authenticated && achieves != null)
+			{
+				achieves["CgkImMuKmtgNEAIQAw"].percentCompleted = 100f;
+				achieves["CgkImMuKmtgNEAIQAw"].ReportProgress(success => { });
+			}
 		}
 	}
 	IEnumerator FlyTimeState()

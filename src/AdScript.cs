@@ -106,7 +106,7 @@ public class AdScript : MonoBehaviour
             {
                 adPause = false;
                 startPauseSystemTime = 0;
-                StartCoroutine(AdPrepare());
+                curCoroutine = StartCoroutine(AdPrepare());
                 yield break;
             }
             if (Managers.windowManager.windowAdObject.activeSelf)
@@ -185,6 +185,7 @@ public class AdScript : MonoBehaviour
             if (curCoroutine != null)
             {
                 StopCoroutine(curCoroutine);
+                curCoroutine = null;
             }
         }
     }
@@ -278,7 +279,7 @@ public class AdScript : MonoBehaviour
             temp = (rewardedInterval * 60 * 1000 - temp) / 1000;
             // If the start is in the future, for example after the clock was changed, the timer
             // restarts from now.
-            if(temp < 0)
+            if(temp > rewardedInterval * 60)
             {
                 rewardedStartTimer = System.DateTime.Now.Ticks / 10000;
                 temp = System.DateTime.Now.Ticks / 10000 - rewardedStartTimer;

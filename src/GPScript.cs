@@ -31,9 +31,8 @@ public class GPScript : MonoBehaviour
                     else Managers.playerManager.goldCorns[i].gameObject.SetActive(true);
                 }
             }
-            
+            Managers.playerManager.gpScript.authEnd = true;
         });
-        Managers.playerManager.gpScript.authEnd = true;
     }
 
 }
