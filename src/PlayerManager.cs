@@ -334,7 +334,7 @@ public class PlayerManager : MonoBehaviour
                 
                 if (loadedData != null && loadedData.goldCornsState != null)
                 {
-                    goldCornsCount = loadedData.goldCornsState.Length;
+                    goldCornsCount = Mathf.Min(loadedData.goldCornsState.Length, goldCorns.Length);
                 }
                 else
                 {

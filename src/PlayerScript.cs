@@ -107,7 +107,7 @@ public class PlayerScript : MonoBehaviour
         }
 
         // Loop for action pause
-        while (curActionCooldown < curActionInterval && !Managers.playerManager.isDead)
+        while (curActionCooldown < curActionInterval && (!Managers.playerManager.isDead || pause == PlayerManager.ActionPauseType.DIE))
         {
             // Update action progress bar fill state
             if (pause == PlayerManager.ActionPauseType.EAT || pause == PlayerManager.ActionPauseType.DRINKING || pause == PlayerManager.ActionPauseType.DIGGING)
@@ -115,9 +115,9 @@ public class PlayerScript : MonoBehaviour
                 Managers.windowManager.windowGame.actionProgressBar.fillAmount = curActionCooldown / curActionInterval;
             }
             curActionCooldown += Time.deltaTime;
-            // This waits about one frame. The cooldown grows by the previous frame's delta, so the
+            // This waits one frame. The cooldown grows by the previous frame's delta, so the
             // bar fill runs from 0 toward 1 in step with real time.
-            yield return new WaitForSeconds(Time.deltaTime); // wait while cooldown don't reach interval length
+            yield return null; // wait while cooldown don't reach interval length
         }
         // Animations of actions
         if (pause == PlayerManager.ActionPauseType.EAT || pause == PlayerManager.ActionPauseType.DRINKING || pause == PlayerManager.ActionPauseType.DIGGING)
@@ -348,6 +348,8 @@ public class PlayerScript : MonoBehaviour
                         // Picking object if ungrabbed
                         if (!picked || pickedItem != food)
                         {
+                            // A different held item goes back to its spawn, as eating ends the hold.
+                            if (picked) pickedItem.Respawn(false);
                             pickedItem = food;
                             pickedItem.Pick();
                         }

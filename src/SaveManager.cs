@@ -85,6 +85,7 @@ public class SaveManager : MonoBehaviour
         if (File.Exists(Application.persistentDataPath + "ManagersData.dat"))
         {
             SaveDataClass saveData = new SaveDataClass();
+            System.Exception loadError = null;
 
             try
             {
@@ -100,11 +101,15 @@ public class SaveManager : MonoBehaviour
             catch (System.Exception ex)
             {
                 Debug.Log(ex.Message + " SaveManager.cs LoadData()");
+                loadError = ex;
             }
             Managers.itemManager.LoadData(saveData.itemManagerData);
             Managers.childManager.LoadData(saveData.childManagerData);
             Managers.seasonManager.LoadData(saveData.seasonManagerData);
           
+            // The managers run on their defaults, but the unreadable file is kept: Init shows the
+            // error and leaves dataLoadComplete false, so no save overwrites it.
+            if (loadError != null) throw loadError;
         }
         else
         {

@@ -84,17 +84,22 @@ namespace Tests
             Assert.False(File.Exists(file));
             Assert.True(Managers.itemManager.dataLoadComplete);
 
-            // An unreadable file hands the managers null: they keep their defaults.
+            // An unreadable file hands the managers null: they keep their defaults. The menu shows
+            // the error, and the file is not overwritten at quit.
             File.WriteAllText(file, "damaged");
             Play.ToMenu(keepData: true);
             Assert.Equal(0, Managers.itemManager.curIceCorns);
             Assert.True(Managers.itemManager.dataLoadComplete);
-            Assert.True(Managers.saveManager.dataLoadComplete);
-            Assert.Contains("iceCornAmountText:  0/20", Play.Do("screen"));
+            Assert.False(Managers.saveManager.dataLoadComplete);
+            string screen = Play.Do("screen");
+            Assert.Contains("iceCornAmountText:  0/20", screen);
+            Assert.Contains("SaveManager.cs", screen);
             ChildManager child = Managers.childManager;
             Assert.Equal(0, child.childStage);
             Assert.Equal(0f, child.curStageProgressValue);
             Assert.Equal(child.startStageScale[0], child.curScale);
+            Play.Do("quit");
+            Assert.Equal("damaged", File.ReadAllText(file));
         }
     }
 }

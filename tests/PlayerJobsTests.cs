@@ -215,6 +215,18 @@ namespace Tests
             Assert.Equal(hungry + 15, Pm.curHungry);
             string after = Play.Do("wait 2.2", "screen");
             Assert.Contains("hungryBar: 0." + Pm.curHungry, after);
+
+            // Carrying the branch, the acorn on the ground is eaten and the branch goes back to its spawn.
+            GoTo(0.6f, 15f);
+            WaitFor(() => Pm.playerScript.items.Count > 0, 15);
+            Play.Do("click WindowGame.PickButton");
+            ItemScript branch = Pm.playerScript.pickedItem;
+            Assert.Equal(ItemScript.ItemResource.BRANCH, branch.itemId);
+            GoTo(0, 2.3f);
+            WaitFor(() => Pm.playerScript.foods.Count > 0, 15);
+            Play.Do("click WindowGame.EatButton");
+            Assert.False(Pm.playerScript.picked);
+            Assert.Same(Pm.slotToDrop.transform, branch.transform.parent);
         }
 
         [Fact]

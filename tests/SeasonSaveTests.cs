@@ -199,6 +199,14 @@ namespace Tests
             string menu = Menu("AchievementsButton");
             Assert.Contains("goldCornAmountText:  30/30", menu);
             Assert.Contains("gold_rush (CgkImMuKmtgNEAIQAg): completed", menu);
+
+            // A save holding more gold acorns than the scene (as from another version of it) loads.
+            Play.Do("quit");
+            Play.ToMenu(keepData: true);
+            Managers.playerManager.loadedData.goldCornsState = new bool[corns.childCount + 1];
+            Play.Do("click WindowMenu.BackClose", "wait 1", "click WindowLoading.BackClose");
+            Assert.False(GameObject.Find("GoldCorns").transform.GetChild(29).gameObject.activeSelf);
+            Play.Poll("questName:");
         }
 
         // From the summer start: the acorn at (0, 0, 3) into house A's heap.

@@ -18,6 +18,8 @@ namespace UnityEngine
             return value < min ? min : value > max ? max : value;
         }
 
+        public static int Min(int a, int b) { return a < b ? a : b; }
+
         internal static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 
         // t is clamped to [0, 1] (an infinite t gives b).
