@@ -78,7 +78,7 @@ public class ChildQuest : MonoBehaviour, IQuest {
 					neededQuestProgress = (int)(Managers.playerManager.house.maxFood*Managers.playerManager.foodForChild) + 1;
 				}
 			}
-			else {
+			else if (Managers.playerManager.house.houseId == Managers.playerManager.familyHouseId) {
 				curQuestProgress = 0;
 				neededQuestProgress = 1;
 			}

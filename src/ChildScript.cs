@@ -102,9 +102,10 @@ public class ChildScript : MonoBehaviour
 			{
 				// This picks a point 7 units from the player in a random direction. It retries
 				// until the point is within 4 of the navmesh and at least 4 from the child, with
-				// no retry limit.
+				// no retry limit; each try waits a frame, so the game runs on meanwhile.
 				do
 				{
+					yield return null;
 					Managers.helpVector2 = (Random.insideUnitCircle).normalized * 7;
 					Managers.helpVector3.x =  Managers.playerManager.playerScript.transform.position.x + Managers.helpVector2.x;
 					Managers.helpVector3.z = Managers.playerManager.playerScript.transform.position.z + Managers.helpVector2.y;
@@ -427,6 +428,7 @@ public class ChildScript : MonoBehaviour
 				{
 					if (item == Managers.playerManager.playerScript.pickedItem && Managers.playerManager.playerScript.picked && item.respawned)
 					{
+						_navAgent.stoppingDistance = 2f;
 						ChangeState(prev_state);
 						yield break;
 					}
@@ -668,7 +670,7 @@ public class ChildScript : MonoBehaviour
 		{
 			if (Managers.windowManager.specialButtonState == WindowManager.SpecialButtonState.CHILD_EAT)
 			{
-				Managers.windowManager.windowGame.childEatButton.gameObject.SetActive(false);
+				Managers.windowManager.specialButton.SetActive(false);
 			}
 		}
 		WaterScript water = other.GetComponent<WaterScript>();

@@ -87,11 +87,10 @@ public class FindHome : MonoBehaviour, IQuest
                     {
                         homeImages[a].enabled = true;
                         Managers.helpVector2 = Camera.main.WorldToScreenPoint(house.gameObject.transform.position);
-                        // Clamping keeps the marker on screen. It uses the monitor resolution
-                        // rather than the window size.
+                        // Clamping keeps the marker on screen, within the game's window.
                         Managers.helpVector3.Set
-                            (Mathf.Clamp(Managers.helpVector2.x, 0, Screen.currentResolution.width),
-                            Mathf.Clamp(Managers.helpVector2.y, 0, Screen.currentResolution.height),
+                            (Mathf.Clamp(Managers.helpVector2.x, 0, Screen.width),
+                            Mathf.Clamp(Managers.helpVector2.y, 0, Screen.height),
                             0);
                         homeImages[a].rectTransform.position = Managers.helpVector3;
                     }

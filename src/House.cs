@@ -48,7 +48,7 @@ public class House : MonoBehaviour {
 	}
 	
 	void OnTriggerExit(Collider other) {
-		if (!Managers.playerManager.insideHouse && !Managers.playerManager.sleeping) {
+		if (other.gameObject == Managers.playerManager.playerScript.gameObject && !Managers.playerManager.insideHouse && !Managers.playerManager.sleeping) {
 			Managers.windowManager.specialButton.SetActive(false);	
 			Managers.playerManager.foodHeapBillboard.SetActive(false);	
 			Managers.playerManager.wifeBillboard.SetActive(false);	

@@ -212,7 +212,7 @@ public static class LanguageScript
             "Quest \"Hunting: Badger\" In the forest are simply too many badgers," +
             " it's time to reduce their population in the woods for good. " +
             "Beware, they are quite strong opponents!", //Hunting: Badger
-            "Quest \"Ice acorn\". Golden acorns scattered on the most secluded corners of the world. " +
+            "Quest \"Ice acorn\". Ice acorns scattered on the most secluded corners of the world. " +
             "If you find all 20 ice acorns, then you get a SKIN “Siberian Squirrel” FOR FREE!" //Ice acorn
             },
         {

@@ -20,7 +20,7 @@ public class NestScript : MonoBehaviour {
 	void OnTriggerExit(Collider other) {
 		// Not done while inside the house or asleep, so leaving the collider during sleep keeps
 		// the UI up.
-		if (!Managers.playerManager.insideHouse && !Managers.playerManager.sleeping) {
+		if (other.gameObject == Managers.playerManager.playerScript.gameObject && !Managers.playerManager.insideHouse && !Managers.playerManager.sleeping) {
 			// Only hides the button if it still shows sleep; another trigger may have taken it
 			// since.
 			if (Managers.windowManager.specialButtonState == WindowManager.SpecialButtonState.SLEEP) {

@@ -72,6 +72,7 @@ public class OrbitCamera : MonoBehaviour {
 
             foreach (GameObject lastObj in lastHitted) {
                 if (!curHitted.Contains(lastObj)) {
+                    Destroy(lastObj.GetComponent<Renderer>().material);
                     lastObj.GetComponent<Renderer>().sharedMaterial = treeMaterial;
                 }
             }
@@ -114,9 +115,9 @@ public class OrbitCamera : MonoBehaviour {
                     if (Vector3.Angle(Managers.playerManager.playerScript.gameObject.transform.forward, curHouse.gameObject.transform.position - Managers.playerManager.playerScript.gameObject.transform.position) < 90) {
                         Managers.windowManager.homeImage.gameObject.SetActive(true);
                         Managers.helpVector2 = Camera.main.WorldToScreenPoint(curHouse.gameObject.transform.position);
-                        // Clamps the screen point to the display resolution so the marker stays on
+                        // Clamps the screen point to the game's window so the marker stays on
                         // screen when the house projects past the edges.
-                        Managers.helpVector3.Set(Mathf.Clamp(Managers.helpVector2.x, 0, Screen.currentResolution.width), Mathf.Clamp(Managers.helpVector2.y, 0, Screen.currentResolution.height), 0);
+                        Managers.helpVector3.Set(Mathf.Clamp(Managers.helpVector2.x, 0, Screen.width), Mathf.Clamp(Managers.helpVector2.y, 0, Screen.height), 0);
                         Managers.windowManager.homeImage.rectTransform.position = Managers.helpVector3;
                     } else {
                         Managers.windowManager.homeImage.gameObject.SetActive(false);

@@ -47,7 +47,7 @@ public class RepairNestQuest : MonoBehaviour, IQuest
     {
         // Only drops with value1 == 11 into the recorded house count, and progress then mirrors
         // the nest durability.
-        if(Managers.playerManager.house.houseId == houseId && e == QuestEvent.DROP_IN_HOUSE && value1 == 11)
+        if(e == QuestEvent.DROP_IN_HOUSE && value1 == 11 && Managers.playerManager.house.houseId == houseId)
         {
             curQuestProgress = Managers.playerManager.house.nestDurability;
 

@@ -548,7 +548,7 @@ public class WindowGame : MonoBehaviour, IWindow
 					//нужно перезаполнить
 					float endSaveVal = goalValue;
 					goalValue = 1f;
-					childBarInside.SetValueInstant(goalValue);
+					childBarInside.SetValueInstant(endSaveVal);
 					Managers.windowManager.windowGame.ChildNeedUpdate();
 				}
 				else

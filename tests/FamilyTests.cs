@@ -75,6 +75,10 @@ namespace Tests
             Do(Go("1.9", "-1"), "click WindowGame.SpecialButton", "wait 1", AcornFromExit,
                 Turn("1", "0.25"), Go("0.3"), Turn("-1", "0.25"), Go("0.45"), "wait 0.5");
             Assert.Equal(WindowManager.SpecialButtonState.CHILD_EAT, Managers.windowManager.specialButtonState);
+            // Stepping back out of the child's reach hides the offer; back at the nest it shows again.
+            Assert.DoesNotContain("specialButton", Do(Go("0.45", "-1"), "wait 0.5", "screen"));
+            Assert.Contains("specialButton: button", Do(Go("0.24"), "wait 0.5", "screen"));
+            Assert.Equal(WindowManager.SpecialButtonState.CHILD_EAT, Managers.windowManager.specialButtonState);
             float fed = Progress("click WindowGame.SpecialButton");
             Assert.True(fed == 10 || fed == 20);
             Assert.Equal(fed / 100f, Managers.windowManager.windowGame.childBarInside.mainFillImage.fillAmount, 3);

@@ -1,19 +1,13 @@
-// Stand-in for UnityEngine.Screen, Resolution, ScreenOrientation, QualitySettings, RenderSettings, Canvas and CanvasGroup: stored settings.
+// Stand-in for UnityEngine.Screen, ScreenOrientation, QualitySettings, RenderSettings, Canvas and CanvasGroup: stored settings.
 namespace UnityEngine
 {
-    public struct Resolution
-    {
-        public int width { get; internal set; }
-        public int height { get; internal set; }
-    }
-
     public enum ScreenOrientation { LandscapeLeft = 3 }
 
     public static class Screen
     {
-        internal const int width = 1920, height = 1080;
-
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
+        // The game's window, in pixels.
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
 
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
