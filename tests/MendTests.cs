@@ -169,6 +169,20 @@ namespace Tests
             Assert.True(Managers.windowManager.windowStore.purchaser.skinsState["skin_pilot"]);
         }
 
+        // The same in the start menu, where the saved heaps pay: the last house's covers it.
+        [Fact]
+        public void SkinBoughtForAcornsInTheStartMenuCostsItsPriceOnce()
+        {
+            Play.ToSummer();
+            Play.EnterHouse();
+            Play.Do("click WindowGame.MenuButton", "click AdScript.RewardedAdShow", "quit");
+            Play.ToMenu(keepData: true);
+            string store = Play.Do("click WindowMenu.SkinsButton", "click WindowStore.SkinCornBuyButton", "screen");
+            PlayerManager.HouseData[] heaps = Managers.playerManager.loadedData.houses;
+            Assert.Equal((10, 20), (heaps[0].curFood, heaps[1].curFood));
+            Assert.Contains("cornAmountText:  x 30", store);
+        }
+
         // PlayerManager: level-ups and the skin's bonus are counted once, whatever scenes load.
         [Fact]
         public void LevelUpsAndSkinBonusCountOnceOverSceneLoads()
