@@ -25,7 +25,7 @@ public class HouseWife : MonoBehaviour {
 	void OnTriggerExit(Collider other)
 	{
 		// The button is kept when the sleep action owns it.
-		if (Managers.playerManager.insideHouse && Managers.windowManager.specialButtonState != WindowManager.SpecialButtonState.SLEEP)
+		if (other.gameObject == Managers.playerManager.playerScript.gameObject && Managers.playerManager.insideHouse && Managers.windowManager.specialButtonState != WindowManager.SpecialButtonState.SLEEP)
 		{
 			Managers.windowManager.specialButton.SetActive(false);
 		}
