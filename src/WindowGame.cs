@@ -547,7 +547,6 @@ public class WindowGame : MonoBehaviour, IWindow
 				{
 					//нужно перезаполнить
 					float endSaveVal = goalValue;
-					goalValue = 1f;
 					childBarInside.SetValueInstant(endSaveVal);
 					Managers.windowManager.windowGame.ChildNeedUpdate();
 				}
